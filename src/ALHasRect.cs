@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface ALHasRect
+{
+	/// <summary>
+	/// Returns a rect in the implementer's local space.
+	/// </summary>
+	Rect getLocalRect();
+}

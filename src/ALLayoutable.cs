@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Arguments passed down the tree during layout.
+/// </summary>
+public struct ALLayoutArgs
+{
+	public float scale;
+	public Rect frame;
+	public int level;
+	public ALLayout parent;
+}
+
+public interface ALLayoutable
+{
+	void layout (ALLayoutArgs args);
+	Transform Tr{get;}
+}

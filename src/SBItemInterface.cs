@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// An item produced by a generator.
+/// </summary>
+public interface SBItemInterface
+{
+	void prepare ();
+	Transform Tr{get;}
+	void setColor (Color color);
+}

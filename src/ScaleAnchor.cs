@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Which axes a scale follows.
+/// </summary>
+public enum ScaleAnchor
+{
+    Horizontal,
+    Vertical,
+    Both
+}
