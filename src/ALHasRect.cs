@@ -6,4 +6,6 @@ public interface ALHasRect
 	/// Returns a rect in the implementer's local space.
 	/// </summary>
 	Rect getLocalRect();
+
+	void getLocalRect( ALLocalRectCallArgs args );
 }

@@ -10,13 +10,6 @@ public interface ALLayoutable
 }
 
 
-public interface ALHasRect
-{
-    Rect getLocalRect();
-
-    void getLocalRect( ALLocalRectCallArgs args );
-}
-
 /// <summary>
 /// Layout node that owns an ordered list of children and lays each one out with args built from its
 /// own stored layoutParams.

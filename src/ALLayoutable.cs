@@ -10,9 +10,3 @@ public struct ALLayoutArgs
 	public int level;
 	public ALLayout parent;
 }
-
-public interface ALLayoutable
-{
-	void layout (ALLayoutArgs args);
-	Transform Tr{get;}
-}

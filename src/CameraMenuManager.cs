@@ -86,10 +86,13 @@ private void openOptions()
 
 public void LastImageAction()
 {
+    if (AGManager.Instance.LastPhoto)
+        openOptions();
 }
 
 public void backAction()
 {
+    manager.popToMenu(manager.mainMenu);
 }
 
 

@@ -16,9 +16,7 @@ public class DummyTangentCreator : MonoBehaviour
 			{
 				Vector4[] tangents = filter.sharedMesh.tangents;
 				Debug.Log(tangents==null);
-				// Unity returns an empty array rather than null when a mesh has no tangents, so
-				// this check may never pass.
-				if (tangents == null)
+				if (tangents == null || tangents.Length == 0)
 				{
 					int vertexCount = filter.sharedMesh.vertexCount;
 					Vector4[] newTangents = new Vector4[vertexCount];

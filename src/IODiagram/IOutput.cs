@@ -1,0 +1,9 @@
+namespace IODiagram
+{
+	/// <summary>
+	/// Output slot of a node.
+	/// </summary>
+	public interface IOutput : ISlot
+	{
+	}
+}

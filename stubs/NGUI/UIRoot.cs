@@ -1,0 +1,6 @@
+// Stand-in for the NGUI UI library: UIRoot.
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+}

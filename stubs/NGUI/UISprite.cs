@@ -1,0 +1,4 @@
+// Stand-in for the NGUI UI library: UISprite.
+public class UISprite : UIWidget
+{
+}

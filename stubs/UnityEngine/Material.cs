@@ -1,0 +1,51 @@
+// Stand-in for the engine (UnityEngine): Material, Shader and MaterialPropertyBlock (values are kept, nothing is shaded).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		[SerializeField] Shader m_Shader;
+		[SerializeField] Texture m_MainTexture;
+		[SerializeField] Color m_Color = Color.white;
+		[SerializeField] int m_RenderQueue = 2000;
+
+		public Material(Shader shader)
+		{
+			m_Shader = shader;
+			name = "";
+		}
+		public Material(Material source)
+		{
+			m_Shader = source.m_Shader;
+			m_MainTexture = source.m_MainTexture;
+			m_Color = source.m_Color;
+			m_RenderQueue = source.m_RenderQueue;
+			name = source.name;
+		}
+
+		public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
+		public Texture mainTexture { get { return m_MainTexture; } set { m_MainTexture = value; } }
+		public Color color { get { return m_Color; } set { m_Color = value; } }
+		public int renderQueue { get { return m_RenderQueue; } set { m_RenderQueue = value; } }
+
+		public bool SetPass(int pass) { return true; }
+	}
+
+	public sealed class Shader : Object
+	{
+		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+
+		public static Shader Find(string name)
+		{
+			Shader s;
+			if (!found.TryGetValue(name, out s)) found[name] = s = new Shader { name = name };
+			return s;
+		}
+	}
+
+	public sealed class MaterialPropertyBlock
+	{
+		public void AddColor(string name, Color value) { }
+	}
+}

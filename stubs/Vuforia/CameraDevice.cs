@@ -1,0 +1,225 @@
+// Stand-in for the AR SDK's camera device: CameraDevice, its frame (the image file CAMERA_FRAME names) and Image.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using StbImageSharp;
+using UnityEngine;
+
+namespace Vuforia
+{
+	public class CameraDevice
+	{
+		public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
+
+		public struct VideoModeData
+		{
+			public int width;
+			public int height;
+		}
+
+		public static readonly CameraDevice Instance = new CameraDevice();
+
+		private readonly HashSet<Image.PIXEL_FORMAT> mFormats = new HashSet<Image.PIXEL_FORMAT>();
+		private string mFramePath;
+		private Color[] mFrame;
+		private int mFrameWidth;
+		private int mFrameHeight;
+
+		public bool Started { get; private set; }
+		public bool FlashTorch { get; private set; }
+		public FocusMode Focus { get; private set; }
+
+		// A fresh device: stopped, torch off, normal focus, no frame formats.
+		internal void reset()
+		{
+			Started = false;
+			FlashTorch = false;
+			Focus = FocusMode.FOCUS_MODE_NORMAL;
+			mFormats.Clear();
+		}
+
+		public bool Start()
+		{
+			Started = true;
+			return true;
+		}
+
+		// The torch goes out with the camera.
+		public bool Stop()
+		{
+			Started = false;
+			FlashTorch = false;
+			return true;
+		}
+
+		// The torch only lights while the camera runs.
+		public bool SetFlashTorchMode(bool on)
+		{
+			if (on && !Started)
+				return false;
+			FlashTorch = on;
+			return true;
+		}
+
+		public bool SetFocusMode(FocusMode mode)
+		{
+			Focus = mode;
+			return true;
+		}
+
+		public bool SetFrameFormat(Image.PIXEL_FORMAT format, bool enabled)
+		{
+			if (format == Image.PIXEL_FORMAT.UNKNOWN_FORMAT)
+				return false;
+			if (enabled)
+				mFormats.Add(format);
+			else
+				mFormats.Remove(format);
+			return true;
+		}
+
+		public VideoModeData GetVideoMode()
+		{
+			var mode = new VideoModeData();
+			if (Started)
+			{
+				loadFrame();
+				mode.width = mFrameWidth;
+				mode.height = mFrameHeight;
+			}
+			return mode;
+		}
+
+		public Image GetCameraImage(Image.PIXEL_FORMAT format)
+		{
+			if (!Started || !mFormats.Contains(format))
+				return null;
+			loadFrame();
+			return new Image(format, mFrame, mFrameWidth, mFrameHeight);
+		}
+
+		internal int FrameWidth { get { loadFrame(); return mFrameWidth; } }
+		internal int FrameHeight { get { loadFrame(); return mFrameHeight; } }
+
+		internal void drawFrame(Texture target)
+		{
+			if (!Started)
+				return;
+			loadFrame();
+			target.blit(mFrame, mFrameWidth, mFrameHeight);
+		}
+
+		// The frame is the image file the CAMERA_FRAME setting names, read again when the setting changes;
+		// without one the camera sees a blank 640x480 frame.
+		private void loadFrame()
+		{
+			string path = Environment.GetEnvironmentVariable("CAMERA_FRAME") ?? "";
+			if (mFrame != null && path == mFramePath)
+				return;
+			mFramePath = path;
+			if (path == "")
+			{
+				mFrameWidth = 640;
+				mFrameHeight = 480;
+				mFrame = new Color[mFrameWidth * mFrameHeight];
+				for (int i = 0; i < mFrame.Length; i++)
+					mFrame[i] = new Color(0, 0, 0, 1);
+				return;
+			}
+			ImageResult decoded = ImageResult.FromMemory(File.ReadAllBytes(path), ColorComponents.RedGreenBlueAlpha);
+			mFrameWidth = decoded.Width;
+			mFrameHeight = decoded.Height;
+			mFrame = new Color[mFrameWidth * mFrameHeight];
+			for (int y = 0; y < mFrameHeight; y++)
+			{
+				for (int x = 0; x < mFrameWidth; x++)
+				{
+					int src = ((mFrameHeight - 1 - y) * mFrameWidth + x) * 4;
+					byte[] d = decoded.Data;
+					mFrame[y * mFrameWidth + x] = new Color(d[src] / 255f, d[src + 1] / 255f, d[src + 2] / 255f, d[src + 3] / 255f);
+				}
+			}
+		}
+	}
+
+	// A camera frame in one pixel format; rows run bottom to top, as the engine's textures hold them.
+	public class Image
+	{
+		public enum PIXEL_FORMAT { UNKNOWN_FORMAT, RGB565, RGB888, GRAYSCALE, RGBA8888 }
+
+		private readonly PIXEL_FORMAT mFormat;
+		private readonly byte[] mPixels;
+
+		internal Image(PIXEL_FORMAT format, Color[] frame, int width, int height)
+		{
+			mFormat = format;
+			Width = BufferWidth = width;
+			Height = BufferHeight = height;
+			int bytesPerPixel = format == PIXEL_FORMAT.RGBA8888 ? 4 : format == PIXEL_FORMAT.RGB888 ? 3 : format == PIXEL_FORMAT.RGB565 ? 2 : 1;
+			Stride = width * bytesPerPixel;
+			mPixels = new byte[Stride * height];
+			for (int i = 0; i < frame.Length; i++)
+			{
+				Color c = frame[i];
+				int o = i * bytesPerPixel;
+				switch (format)
+				{
+					case PIXEL_FORMAT.RGBA8888:
+						mPixels[o + 3] = toByte(c.a);
+						goto case PIXEL_FORMAT.RGB888;
+					case PIXEL_FORMAT.RGB888:
+						mPixels[o] = toByte(c.r);
+						mPixels[o + 1] = toByte(c.g);
+						mPixels[o + 2] = toByte(c.b);
+						break;
+					case PIXEL_FORMAT.RGB565:
+						int v = (toByte(c.r) >> 3) << 11 | (toByte(c.g) >> 2) << 5 | toByte(c.b) >> 3;
+						mPixels[o] = (byte)v;
+						mPixels[o + 1] = (byte)(v >> 8);
+						break;
+					default:
+						mPixels[o] = toByte(0.299f * c.r + 0.587f * c.g + 0.114f * c.b);
+						break;
+				}
+			}
+		}
+
+		public int Width { get; private set; }
+		public int Height { get; private set; }
+		public int BufferWidth { get; private set; }
+		public int BufferHeight { get; private set; }
+		public int Stride { get; private set; }
+
+		public void CopyToTexture(Texture2D texture)
+		{
+			var colors = new Color[Width * Height];
+			int bytesPerPixel = Stride / Width;
+			for (int i = 0; i < colors.Length; i++)
+			{
+				int o = i * bytesPerPixel;
+				switch (mFormat)
+				{
+					case PIXEL_FORMAT.RGBA8888:
+						colors[i] = new Color(mPixels[o] / 255f, mPixels[o + 1] / 255f, mPixels[o + 2] / 255f, mPixels[o + 3] / 255f);
+						break;
+					case PIXEL_FORMAT.RGB888:
+						colors[i] = new Color(mPixels[o] / 255f, mPixels[o + 1] / 255f, mPixels[o + 2] / 255f, 1);
+						break;
+					case PIXEL_FORMAT.RGB565:
+						int v = mPixels[o] | mPixels[o + 1] << 8;
+						colors[i] = new Color((v >> 11) / 31f, (v >> 5 & 63) / 63f, (v & 31) / 31f, 1);
+						break;
+					default:
+						colors[i] = new Color(mPixels[o] / 255f, mPixels[o] / 255f, mPixels[o] / 255f, 1);
+						break;
+				}
+			}
+			texture.blit(colors, Width, Height);
+		}
+
+		private static byte toByte(float f)
+		{
+			return (byte)Mathf.Clamp(Mathf.RoundToInt(f * 255f), 0, 255);
+		}
+	}
+}

@@ -1,0 +1,180 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Vuforia;
+using Xunit;
+
+public class MediaTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "media-tests-" + Guid.NewGuid().ToString("N"));
+
+	public MediaTests()
+	{
+		EngineHost.Reset();
+		Directory.CreateDirectory(dir);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("CAMERA_FRAME", null);
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", null);
+		Directory.Delete(dir, true);
+	}
+
+	static Camera MainCamera(GameObject go)
+	{
+		var c = go.AddComponent<Camera>();
+		c.tag = "MainCamera";
+		return c;
+	}
+
+	static void StepUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !done(); i++) { EngineHost.Step(); Thread.Sleep(2); }
+		Assert.True(done());
+	}
+
+	// 4x2 picture: red, green, blue, white on the bottom row, black above.
+	string Picture()
+	{
+		var t = new Texture2D(4, 2);
+		Color[] row = { Color.red, Color.green, Color.blue, Color.white };
+		for (int x = 0; x < 4; x++) { t.SetPixel(x, 0, row[x]); t.SetPixel(x, 1, Color.black); }
+		string file = Path.Combine(dir, "picture.png");
+		File.WriteAllBytes(file, t.EncodeToPNG());
+		return file;
+	}
+
+	[Fact] // job 5
+	public void PhotoHoldsWhatTheScreenShowed()
+	{
+		Environment.SetEnvironmentVariable("CAMERA_FRAME", Picture());
+		EngineHost.SetScreen(40, 60);
+		var arGo = new GameObject("ar camera");
+		var ar = MainCamera(arGo);
+		ar.clearFlags = CameraClearFlags.SolidColor;
+		arGo.AddComponent<QCARBehaviour>();
+		arGo.AddComponent<VideoBackgroundBehaviour>();
+		var ag = new GameObject("ag").AddComponent<AGManager>();
+		ag.arCamera = ar;
+		EngineHost.Step(20);
+		ag.ArEnabled = true;
+		EngineHost.Step();
+		var screen = new Texture2D(40, 60, TextureFormat.RGB24, false);
+		screen.ReadPixels(new Rect(0, 0, 40, 60), 0, 0);
+
+		bool finished = false;
+		Assert.True(ag.takeShot(() => finished = true));
+		Assert.False(ag.takeShot(null));
+		StepUntil(() => finished);
+
+		Texture2D photo = ag.LastPhoto;
+		Assert.Equal(40, photo.width);
+		Assert.Equal(60, photo.height);
+		for (int y = 0; y < 60; y++)
+			for (int x = 0; x < 40; x++)
+				Assert.Equal(screen.GetPixel(x, y), photo.GetPixel(x, y));
+		Assert.Equal(Color.red, photo.GetPixel(0, 0));
+		Assert.Equal(Color.white, photo.GetPixel(39, 0));
+		Assert.Equal(Color.black, photo.GetPixel(20, 59));
+	}
+
+	[Fact] // job 12
+	public void ResourceCacheReadsTextAndImageFromFileLinks()
+	{
+		string text = Path.Combine(dir, "about.txt");
+		File.WriteAllText(text, "hello");
+		string image = new Uri(Picture()).AbsoluteUri, missing = new Uri(Path.Combine(dir, "none.png")).AbsoluteUri;
+		string gotText = null;
+		Texture2D gotImage = null;
+		bool missingDone = false;
+		Texture2D missingImage = new Texture2D(1, 1);
+
+		InternetResourceCash.Shared.getText(new Uri(text).AbsoluteUri, s => gotText = s);
+		InternetResourceCash.Shared.getImage(image, t => gotImage = t);
+		InternetResourceCash.Shared.getImage(missing, t => { missingDone = true; missingImage = t; });
+		StepUntil(() => gotText != null && gotImage != null && missingDone);
+
+		Assert.Equal("hello", gotText);
+		Assert.Equal(4, gotImage.width);
+		Assert.Equal(2, gotImage.height);
+		Assert.Equal(Color.blue, gotImage.GetPixel(2, 0));
+		Assert.Null(missingImage);
+	}
+
+	static byte[] Wav(int rate, int samples)
+	{
+		var ms = new MemoryStream();
+		var w = new BinaryWriter(ms);
+		w.Write("RIFF".ToCharArray()); w.Write(36 + samples * 2); w.Write("WAVEfmt ".ToCharArray());
+		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(rate); w.Write(rate * 2); w.Write((short)2); w.Write((short)16);
+		w.Write("data".ToCharArray()); w.Write(samples * 2); w.Write(new byte[samples * 2]);
+		return ms.ToArray();
+	}
+
+	[Fact] // job 23
+	public void SoundLoaderSetsClipFromWavFile()
+	{
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(dir, "Data"));
+		Directory.CreateDirectory(Path.Combine(dir, "sounds", "ui kit"));
+		File.WriteAllBytes(Path.Combine(dir, "sounds", "ui kit", "click.wav"), Wav(8000, 4000));
+		var go = new GameObject("sounds");
+		go.SetActive(false);
+		var data = go.AddComponent<MGSData>();
+		data.groups = new MGSData.GroupList();
+		data.groups[1] = new MGSData.group { name = "ui kit" };
+		data.soundInfos = new MGSData.SoundInfoList();
+		data.soundInfos[0] = new MGSData.SoundInfo { name = "click", groupId = 1 };
+		data.soundInfos[2] = new MGSData.SoundInfo { name = "missing" };
+		var loader = go.AddComponent<MGSLoader>();
+		loader.soundData = data;
+		go.SetActive(true);
+
+		StepUntil(() => !loader.enabled);
+		Assert.Equal(0.5f, data.soundInfos[0].clipFromFile.length, 3);
+		Assert.Null(data.soundInfos[2].clipFromFile);
+	}
+
+	[Fact] // job 20
+	public void Button4IsPressedByARayThroughItsBoxCollider()
+	{
+		MainCamera(new GameObject("camera"));
+		var go = new GameObject("button");
+		go.transform.position = new Vector3(0, 0, 10);
+		go.transform.localScale = new Vector3(2, 2, 1);
+		go.AddComponent<BoxCollider>();
+		var button = go.AddComponent<Button4>();
+		int clicks = 0;
+		button.onClick += (s, e) => clicks++;
+		EngineHost.Step();
+
+		Action<Vector3> tap = p => { EngineHost.MouseDown(p); EngineHost.Step(); EngineHost.MouseUp(p); EngineHost.Step(); };
+		tap(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		Assert.Equal(1, clicks);
+		tap(new Vector3(10, 10, 0));
+		Assert.Equal(1, clicks);
+	}
+
+	[Fact] // job 27
+	public void ScreenShotManagerWritesPngAtChosenSize()
+	{
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(dir, "Data"));
+		EngineHost.SetScreen(30, 20);
+		var cam = MainCamera(new GameObject("camera"));
+		cam.clearFlags = CameraClearFlags.SolidColor;
+		cam.backgroundColor = Color.green;
+		cam.gameObject.AddComponent<ScreenShotManager>();
+		EngineHost.Step(30);
+		EngineHost.ClickGUI("3x");
+		EngineHost.Step();
+		EngineHost.ClickGUI("capture screen shot");
+		EngineHost.Step(31);
+
+		var png = new Texture2D(1, 1);
+		Assert.True(png.LoadImage(File.ReadAllBytes(Path.Combine(dir, "screen shot.png"))));
+		Assert.Equal(90, png.width);
+		Assert.Equal(60, png.height);
+		Assert.Equal(Color.green, png.GetPixel(45, 30));
+	}
+}
