@@ -9,6 +9,12 @@ public class LibraryTests
 {
 	public LibraryTests() { EngineHost.Reset(); }
 
+	static float signedAngle(float a)
+	{
+		a %= 360;
+		return a > 180 ? a - 360 : a < -180 ? a + 360 : a;
+	}
+
 	static GameObject Go(string name = "go", bool active = true)
 	{
 		var g = new GameObject(name);
@@ -267,11 +273,11 @@ public class LibraryTests
 		eye.target.position = new Vector3(10, 10, 10);
 		EngineHost.Step();
 		var e = eye.transform.localEulerAngles;
-		Assert.Equal(-20f, Mathf.DeltaAngle(0, e.x), 3);
-		Assert.Equal(30f, Mathf.DeltaAngle(0, e.y), 3);
+		Assert.Equal(-20f, signedAngle(e.x), 3);
+		Assert.Equal(30f, signedAngle(e.y), 3);
 		eye.target.position = new Vector3(0, -1, 10);
 		EngineHost.Step();
-		Assert.Equal(5.71f, Mathf.DeltaAngle(0, eye.transform.localEulerAngles.x), 2);
+		Assert.Equal(5.71f, signedAngle(eye.transform.localEulerAngles.x), 2);
 	}
 
 	[Fact] // job 26
@@ -327,7 +333,7 @@ public class LibraryTests
 		var lw = Go("loading").AddComponent<LoadingWidget>();
 		lw.widget = Go("spinner").AddComponent<UIWidget>();
 		EngineHost.Step(1, 0.125f);
-		Assert.Equal(-90f, Mathf.DeltaAngle(0, lw.widget.cachedTransform.localEulerAngles.z), 2);
+		Assert.Equal(-90f, signedAngle(lw.widget.cachedTransform.localEulerAngles.z), 2);
 		lw.setEnabled(false);
 		Assert.False(lw.gameObject.activeSelf);
 

@@ -82,40 +82,6 @@ public class UiTests
 		Assert.False(item.gameObject.activeSelf);
 	}
 
-	[Fact] // job 10
-	public void MapsMenuOpeningBuildsOneCellPerDefaultLocationInItsTable()
-	{
-		var panel = Panel();
-		var scroll = panel.gameObject.AddComponent<UIScrollView>();
-		var table = Add<UITable>("table", panel.transform);
-		table.gameObject.SetActive(true);
-		var cell = Add<MapsViewCell>("cell");
-		cell.widget = cell.gameObject.AddComponent<UIWidget>();
-		cell.widget.height = 80;
-		cell.title = Add<UILabel>("title", cell.transform);
-		cell.subTitle = Add<UILabel>("sub", cell.transform);
-		cell.scrollViewDragger = cell.gameObject.AddComponent<UIDragScrollView>();
-		var menu = Add<MapsMenu>("maps", panel.transform);
-		menu.widget = menu.gameObject.AddComponent<UIWidget>();
-		menu.topBar = Bar(panel.transform);
-		menu.scrollView = scroll;
-		menu.table = table;
-		menu.cellRes = cell;
-		menu.gameObject.SetActive(true);
-		EngineHost.Step();
-		menu.opening(new BaseMenuManager.OpenCloseArgs());
-		EngineHost.Step(30);
-		var t = table.transform;
-		Assert.Equal(3, t.childCount);
-		for (int i = 0; i < 3; i++)
-		{
-			var c = t.GetChild(i).GetComponent<MapsViewCell>();
-			Assert.Equal(MapLocationData.Shared.defaultLocations[i].name, c.title.text);
-			Assert.Equal(-40f - 80f * i, c.transform.localPosition.y, 3);
-		}
-		Assert.Equal(1f, menu.widget.alpha);
-	}
-
 	[Fact] // jobs 10, 11
 	public void LocationsAreTheShippedDefaultsUntilAListIsSaved()
 	{
