@@ -103,6 +103,26 @@ public class MediaTests : IDisposable
 		Assert.Null(missingImage);
 	}
 
+	[Fact] // job 12: a failure is not kept; 15 links at most, the oldest dropped first
+	public void ResourceCacheKeepsFifteenLinksAndNoFailures()
+	{
+		Func<int, string> file = i => Path.Combine(dir, i + ".txt");
+		Func<int, string> fetch = i =>
+		{
+			string got = null;
+			bool done = false;
+			InternetResourceCash.Shared.getText(new Uri(file(i)).AbsoluteUri, s => { got = s; done = true; });
+			StepUntil(() => done);
+			return got;
+		};
+		Assert.Null(fetch(0));
+		for (int i = 0; i <= 15; i++) File.WriteAllText(file(i), "t" + i);
+		for (int i = 0; i <= 15; i++) Assert.Equal("t" + i, fetch(i));
+		for (int i = 0; i <= 15; i++) File.Delete(file(i));
+		Assert.Null(fetch(0));
+		Assert.Equal("t1", fetch(1));
+	}
+
 	static byte[] Wav(int rate, int samples)
 	{
 		var ms = new MemoryStream();
