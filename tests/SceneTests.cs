@@ -55,7 +55,7 @@ public class SceneTests : IDisposable
 
 	static void run(float seconds)
 	{
-		EngineHost.Step(Mathf.CeilToInt(seconds * 60));
+		EngineHost.Step((int)Math.Ceiling(seconds * 60));
 	}
 
 	// Steps frames in real time until done holds (web replies come in the background).

@@ -5,7 +5,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, RGB565 = 7 }
 
 	public class Texture2D : Texture
 	{
