@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using StbImageSharp;
 using UnityEngine;
 
 namespace Vuforia
@@ -21,9 +20,7 @@ namespace Vuforia
 
 		private readonly HashSet<Image.PIXEL_FORMAT> mFormats = new HashSet<Image.PIXEL_FORMAT>();
 		private string mFramePath;
-		private Color[] mFrame;
-		private int mFrameWidth;
-		private int mFrameHeight;
+		private Texture2D mFrame;
 
 		public bool Started { get; private set; }
 		public bool FlashTorch { get; private set; }
@@ -84,8 +81,8 @@ namespace Vuforia
 			if (Started)
 			{
 				loadFrame();
-				mode.width = mFrameWidth;
-				mode.height = mFrameHeight;
+				mode.width = mFrame.width;
+				mode.height = mFrame.height;
 			}
 			return mode;
 		}
@@ -95,18 +92,18 @@ namespace Vuforia
 			if (!Started || !mFormats.Contains(format))
 				return null;
 			loadFrame();
-			return new Image(format, mFrame, mFrameWidth, mFrameHeight);
+			return new Image(format, mFrame.pixels, mFrame.width, mFrame.height);
 		}
 
-		internal int FrameWidth { get { loadFrame(); return mFrameWidth; } }
-		internal int FrameHeight { get { loadFrame(); return mFrameHeight; } }
+		internal int FrameWidth { get { loadFrame(); return mFrame.width; } }
+		internal int FrameHeight { get { loadFrame(); return mFrame.height; } }
 
 		internal void drawFrame(Texture target)
 		{
 			if (!Started)
 				return;
 			loadFrame();
-			target.blit(mFrame, mFrameWidth, mFrameHeight);
+			target.blit(mFrame.pixels, mFrame.width, mFrame.height);
 		}
 
 		// The frame is the image file the CAMERA_FRAME setting names, read again when the setting changes;
@@ -119,25 +116,13 @@ namespace Vuforia
 			mFramePath = path;
 			if (path == "")
 			{
-				mFrameWidth = 640;
-				mFrameHeight = 480;
-				mFrame = new Color[mFrameWidth * mFrameHeight];
-				for (int i = 0; i < mFrame.Length; i++)
-					mFrame[i] = new Color(0, 0, 0, 1);
-				return;
+				mFrame = new Texture2D(640, 480);
+				mFrame.fill(Color.black);
 			}
-			ImageResult decoded = ImageResult.FromMemory(File.ReadAllBytes(path), ColorComponents.RedGreenBlueAlpha);
-			mFrameWidth = decoded.Width;
-			mFrameHeight = decoded.Height;
-			mFrame = new Color[mFrameWidth * mFrameHeight];
-			for (int y = 0; y < mFrameHeight; y++)
+			else
 			{
-				for (int x = 0; x < mFrameWidth; x++)
-				{
-					int src = ((mFrameHeight - 1 - y) * mFrameWidth + x) * 4;
-					byte[] d = decoded.Data;
-					mFrame[y * mFrameWidth + x] = new Color(d[src] / 255f, d[src + 1] / 255f, d[src + 2] / 255f, d[src + 3] / 255f);
-				}
+				mFrame = new Texture2D(1, 1);
+				mFrame.LoadImage(File.ReadAllBytes(path));
 			}
 		}
 	}
