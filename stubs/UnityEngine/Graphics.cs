@@ -8,7 +8,7 @@ namespace UnityEngine
 		public static void DrawTexture(Rect screenRect, Texture texture)
 		{
 			Texture dst = RenderTexture.active != null ? RenderTexture.active : Screen.buffer;
-			dst.draw(texture, (int)screenRect.x, (int)screenRect.y, (int)screenRect.width, (int)screenRect.height);
+			dst.draw(texture.pixels, texture.width, texture.height, (int)screenRect.x, (int)screenRect.y, (int)screenRect.width, (int)screenRect.height);
 		}
 
 		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }

@@ -23,14 +23,7 @@ namespace UnityEngine
 		// Fills the whole texture with src scaled (nearest) to its size.
 		internal void blit(Color[] src, int srcWidth, int srcHeight)
 		{
-			var xs = new int[w];
-			for (int x = 0; x < w; x++) xs[x] = x * srcWidth / w;
-			for (int y = 0; y < h; y++)
-			{
-				int row = (y * srcHeight / h) * srcWidth;
-				for (int x = 0; x < w; x++)
-					pixels[y * w + x] = store(src[row + xs[x]]);
-			}
+			draw(src, srcWidth, srcHeight, 0, 0, w, h);
 		}
 
 		internal void fill(Color c)
@@ -40,12 +33,12 @@ namespace UnityEngine
 		}
 
 		// Copies src scaled (nearest) into the given rect of this texture, clipped to its edges.
-		internal void draw(Texture src, int rx, int ry, int rw, int rh)
+		internal void draw(Color[] src, int srcWidth, int srcHeight, int rx, int ry, int rw, int rh)
 		{
-			if (rw <= 0 || rh <= 0 || src.w == 0 || src.h == 0) return;
+			if (rw <= 0 || rh <= 0 || srcWidth == 0 || srcHeight == 0) return;
 			for (int y = System.Math.Max(ry, 0); y < System.Math.Min(ry + rh, h); y++)
 				for (int x = System.Math.Max(rx, 0); x < System.Math.Min(rx + rw, w); x++)
-					pixels[y * w + x] = store(src.pixels[((y - ry) * src.h / rh) * src.w + (x - rx) * src.w / rw]);
+					pixels[y * w + x] = store(src[((y - ry) * srcHeight / rh) * srcWidth + (x - rx) * srcWidth / rw]);
 		}
 
 		internal virtual Color store(Color c) { return c; }
