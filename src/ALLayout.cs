@@ -151,6 +151,9 @@ public class ALLayout : MonoBehaviour, ALLayoutable, ALHasRect
             else
             {
                 children.RemoveAt(i);
+
+                if ( childRemoved != null )
+                    childRemoved(this, new HierarchyEventArgs(i));
             }
         }
     }

@@ -82,6 +82,8 @@ public class ActionSequence
     /// </summary>
     public void stop()
     {
+        isRunning = false;
+
         if ( next < sequence.Count )
         {                    
             var ac = sequence[ next ];

@@ -12,6 +12,7 @@ public class CameraMenuManager : BaseMenuManager
     {
         base.willOpen(animation);
         AGManager.Instance.ArEnabled = true;
+        lastImage.mainTexture = AGManager.Instance.LastPhoto;
         resetFlashLight();
     }
     public override void willClose(bool animation)

@@ -11,9 +11,9 @@ public class DummyTangentCreator : MonoBehaviour
 	void Start(){
 		Debug.Log ("flength "+filters.Length);
 		foreach (MeshFilter filter in filters) {
-			Debug.Log (filter + " "  + filter.sharedMesh);
 			if ((filter) && (filter.sharedMesh))
 			{
+				Debug.Log (filter + " "  + filter.sharedMesh);
 				Vector4[] tangents = filter.sharedMesh.tangents;
 				Debug.Log(tangents==null);
 				if (tangents == null || tangents.Length == 0)

@@ -3,12 +3,18 @@ using UnityEngine;
 public static class MonoBehaviourExtension
 {
 	/// <summary>
-	/// Destroy while playing, DestroyImmediate in edit mode.
+	/// Destroy while playing, DestroyImmediate in edit mode. While playing a GameObject is first
+	/// taken out of its parent, so a layout in the same frame sees only the live children.
 	/// </summary>
 	public static void DestroyObj(this MonoBehaviour mb, Object obj)
 	{
 		if(Application.isPlaying)
+		{
+			GameObject go = obj as GameObject;
+			if(go != null)
+				go.transform.parent = null;
 			Object.Destroy(obj);
+		}
 		else
 			Object.DestroyImmediate(obj);
 	}

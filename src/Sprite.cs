@@ -426,15 +426,15 @@ public class Sprite : FrameDisplayer,ISelectableSceneObject,IComparable<Sprite>
         pos.y -= rect.yMin;
 
         var xPcent = pos.x / rect.width;
-        var yPcent = pos.y / rect.height;
+        var yPcent = 1 - pos.y / rect.height;
 
         var difFrame = frame.bottomRight - frame.topLeft;
         var posFrame = frame.topLeft + new Vector2(difFrame.x * xPcent, difFrame.y * yPcent);
 
-        // Frame coordinates are divided by 4096 to get UV, and y is flipped because texture v runs
-        // from the bottom.
-        posFrame.x /= 4096;
-        posFrame.y /= 4096;
+        // Frame coordinates are divided by the texture's size to get UV, and y is flipped because
+        // texture v runs from the bottom.
+        posFrame.x /= tex.width;
+        posFrame.y /= tex.height;
         posFrame.y = 1 - posFrame.y; 
         
         // If pixel reading throws, the pick counts as a hit, because only a clear alpha below

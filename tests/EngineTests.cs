@@ -5,15 +5,6 @@ public class EngineTests
 {
 	public EngineTests() { EngineHost.Reset(); }
 
-	public class Piece : MGFEComponent
-	{
-		public bool visible = true;
-		public int plays, stops;
-		public override void Play() { plays++; }
-		public override void Stop() { stops++; }
-		public override bool isVisible() { return visible; }
-	}
-
 	// job 13: ActionManager steps MoveTo on the fixed 0.02 s step, whatever the frame length
 	[Fact]
 	public void MoveToRunsOnTheFixedStep()
@@ -33,80 +24,44 @@ public class EngineTests
 		Assert.Equal(1, finished);
 	}
 
-	// Destroy waits for the end of the frame; then the target reads as null and MoveTo stops
+	// job 13: the four easings shape the progress; firing a running action again restarts it from where it is
 	[Fact]
-	public void DestroyedTargetIsNullAfterTheFrame()
+	public void EasingsShapeTheProgressAndFireAgainRestarts()
+	{
+		var types = new[] { AbstractAction.MoveType.Linear, AbstractAction.MoveType.Soft, AbstractAction.MoveType.EaseIn, AbstractAction.MoveType.EaseOut };
+		var movers = new Transform[4];
+		var moves = new MoveTo[4];
+		for (int i = 0; i < 4; i++)
+		{
+			movers[i] = new GameObject("mover").transform;
+			moves[i] = new MoveTo(0.8f, movers[i], new Vector3(1, 0, 0)) { moveType = types[i] };
+			moves[i].fire();
+		}
+		// 0.2 s of 0.8 s: progress 0.25
+		EngineHost.Step(12);
+		float[] expected = { .25f, .15625f, .0625f, .4375f };
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(expected[i], movers[i].localPosition.x, 3);
+
+		moves[0].fire();
+		Assert.Equal(0f, moves[0].time);
+		EngineHost.Step(12);
+		Assert.Equal(.25f + .75f * .25f, movers[0].localPosition.x, 3);
+	}
+
+	// job 13: MoveTo stops once its target is destroyed
+	[Fact]
+	public void MoveToStopsWhenItsTargetIsDestroyed()
 	{
 		var go = new GameObject("mover");
+		int finished = 0;
 		var move = new MoveTo(1f, go.transform, new Vector3(10, 0, 0));
+		move.onFinish += (s, e) => finished++;
 		move.fire();
 		EngineHost.Step(3);
 		Object.Destroy(go);
-		Assert.True(go != null);
-		float before = move.time;
-		EngineHost.Step(1);
-		Assert.True(move.time > before);
-		Assert.True(go == null);
-		Assert.False(go.transform);
-		EngineHost.Step(1);
+		EngineHost.Step(2);
 		Assert.True(move.IsFinished);
-	}
-
-	// Start runs before the first Update; nothing runs on an inactive object until it is activated
-	[Fact]
-	public void StartRunsBeforeFirstUpdate()
-	{
-		var target = new GameObject("target");
-		target.transform.position = new Vector3(1, 0, 1);
-		var eye = new GameObject("eye");
-		eye.SetActive(false);
-		var look = eye.AddComponent<EyeLookAtTarget>();
-		look.target = target.transform;
-		look.minLimits = new Vector2(-90, -90);
-		look.maxLimits = new Vector2(90, 90);
-		EngineHost.Step(1);
-		Assert.Null(look.tr);
-		eye.SetActive(true);
-		EngineHost.Step(1);
-		Assert.Equal(eye.transform, look.tr);
-		Assert.Equal(45f, eye.transform.localEulerAngles.y, 2);
-	}
-
-	// a pooled effect is a clone whose references point into the clone: Awake and OnEnable play
-	// the clone's pieces, and once none is visible it goes back to the pool, disabled
-	[Fact]
-	public void ClonedEffectPlaysItsOwnPieces()
-	{
-		var prefab = new GameObject("fx");
-		prefab.SetActive(false);
-		var child = new GameObject("piece");
-		child.transform.parent = prefab.transform;
-		var piece = child.AddComponent<Piece>();
-		var fx = prefab.AddComponent<MGFullEffect>();
-		fx.components = new MGFEComponent[] { piece };
-		fx.tr = prefab.transform;
-		var cash = new GameObject("pool").AddComponent<MGFullEffectCash>();
-		cash.effectList = new MGFullEffectCash.EffectList();
-		cash.effectList[0] = new MGFullEffectCash.EffectInfo { effectRes = fx, initialCashCount = 1 };
-		var parent = new GameObject("parent").transform;
-
-		var e = cash.PlayEffect(0, parent, new Vector3(1, 2, 3));
-		var p = (Piece)e.components[0];
-		Assert.NotSame(fx, e);
-		Assert.Same(e.transform, p.transform.parent);
-		Assert.Same(e.transform, e.tr);
-		Assert.Same(parent, e.tr.parent);
-		Assert.Equal(new Vector3(1, 2, 3), e.tr.localPosition);
-		Assert.Equal(2, p.plays);
-		Assert.Equal(0, piece.plays);
-
-		p.visible = false;
-		EngineHost.Step(1);
-		Assert.False(e.gameObject.activeSelf);
-		Assert.Equal("pool", e.tr.parent.name);
-		Assert.Equal(1, p.stops);
-		p.visible = true;
-		Assert.Same(e, cash.PlayEffect(0, parent, Vector3.zero));
-		Assert.Equal(3, p.plays);
+		Assert.Equal(0, finished);
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -68,7 +66,7 @@ public class HelpersTests
 		Assert.Equal(ButtonState.idle, button.state);
 	}
 
-	[Fact]
+	[Fact] // an empty entry is skipped
 	public void DummyTangentCreatorGivesAMeshWithoutTangentsOnePerVertex()
 	{
 		var mesh = new Mesh();
@@ -76,75 +74,8 @@ public class HelpersTests
 		var go = new GameObject("mesh");
 		var filter = go.AddComponent<MeshFilter>();
 		filter.sharedMesh = mesh;
-		go.AddComponent<DummyTangentCreator>().filters = new[] { filter };
+		go.AddComponent<DummyTangentCreator>().filters = new[] { null, filter };
 		EngineHost.Step();
 		Assert.Equal(new[] { new Vector4(0, 0, 1, 0), new Vector4(0, 0, 1, 0), new Vector4(0, 0, 1, 0) }, mesh.tangents);
-	}
-
-	static byte[] wav(int samples)
-	{
-		var ms = new MemoryStream();
-		var w = new BinaryWriter(ms);
-		w.Write("RIFF".ToCharArray()); w.Write(36 + samples * 2); w.Write("WAVEfmt ".ToCharArray());
-		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
-		w.Write("data".ToCharArray()); w.Write(samples * 2); w.Write(new byte[samples * 2]);
-		return ms.ToArray();
-	}
-
-	[Fact]
-	public void MGSLoaderReadsEachSoundSkippingHoles()
-	{
-		var root = Path.Combine(Path.GetTempPath(), "mgs-" + Guid.NewGuid());
-		Directory.CreateDirectory(Path.Combine(root, "sounds", "g"));
-		File.WriteAllBytes(Path.Combine(root, "sounds", "g", "a.wav"), wav(800));
-		File.WriteAllBytes(Path.Combine(root, "sounds", "b.wav"), wav(400));
-		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(root, "data"));
-		try
-		{
-			var go = new GameObject("sounds");
-			var data = go.AddComponent<MGSData>();
-			data.soundInfos = new MGSData.SoundInfoList();
-			data.soundInfos[0] = new MGSData.SoundInfo { name = "a", groupId = 1 };
-			data.soundInfos[2] = new MGSData.SoundInfo { name = "b", groupId = 0 };
-			data.groups = new MGSData.GroupList();
-			data.groups[1] = new MGSData.group { name = "g" };
-			var loader = go.AddComponent<MGSLoader>();
-			loader.soundData = data;
-			for (int i = 0; i < 300 && loader.enabled; i++)
-			{
-				EngineHost.Step();
-				System.Threading.Thread.Sleep(5);
-			}
-			Assert.False(loader.enabled);
-			Assert.Equal(0.1f, data.soundInfos[0].clipFromFile.length, 3);
-			Assert.Equal(0.05f, data.soundInfos[2].clipFromFile.length, 3);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", null);
-			Directory.Delete(root, true);
-		}
-	}
-
-	[Fact]
-	public void MGFullEffectCashPlaysAnEffectPastAHole()
-	{
-		var prefab = new GameObject("fx");
-		prefab.SetActive(false);
-		var effect = prefab.AddComponent<MGFullEffect>();
-		effect.components = new MGFEComponent[0];
-		effect.tr = prefab.transform;
-		var cash = new GameObject("cash").AddComponent<MGFullEffectCash>();
-		cash.effectList = new MGFullEffectCash.EffectList();
-		cash.effectList[1] = new MGFullEffectCash.EffectInfo { effectRes = effect, initialCashCount = 1 };
-		cash.effectList[3] = new MGFullEffectCash.EffectInfo();
-		var parent = new GameObject("parent").transform;
-
-		var played = cash.PlayEffect(1, parent, new Vector3(1, 2, 3));
-		Assert.NotEqual(effect, played);
-		Assert.True(played.gameObject.activeSelf);
-		Assert.Equal(parent, played.tr.parent);
-		Assert.Equal(new Vector3(1, 2, 3), played.tr.localPosition);
-		Assert.Equal(1, played.id);
 	}
 }

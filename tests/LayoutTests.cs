@@ -80,6 +80,65 @@ public class LayoutTests
 		Assert.Equal(top - 2.5f, b.localPosition.y, 4);
 	}
 
+	// A destroyed child is dropped with its height, so the children after it move up.
+	[Fact]
+	public void ADestroyedChildIsDroppedWithItsHeight()
+	{
+		Transform c = new GameObject("c").transform, d = new GameObject("d").transform;
+		buildTree(r =>
+		{
+			linear = r.generateChild<ALLinearLayout>("linear");
+			foreach (var t in new[] { a, b, c, d })
+				linear.generateLayoutable(t).layoutMode = ALLayoutableTransform.LayoutMode.Position;
+			linear.setHeight(1, 2);
+			linear.setHeight(2, 1.5f);
+			linear.setHeight(3, .5f);
+		});
+		var top = root.layer.size.y;
+		Object.Destroy(b.gameObject);
+		EngineHost.Step();
+		linear.Dirty = true;
+		EngineHost.Step();
+		Assert.Equal(top - 1, a.localPosition.y, 4);
+		Assert.Equal(top - 2.5f, c.localPosition.y, 4);
+		Assert.Equal(top - 3, d.localPosition.y, 4);
+	}
+
+	// The centre layout sits at its frame's centre, scaled, and gives its children a frame around
+	// it; a sprite places itself by positionRatio; a prefab is laid out as a new instance.
+	[Fact]
+	public void CenterLayoutPlacesSpritesAndPrefabInstances()
+	{
+		var sheet = new GameObject("sheet").AddComponent<SpriteSheet>();
+		sheet.material = new Material((Shader)null) { mainTexture = new Texture2D(64, 64) };
+		var prefab = new GameObject("prefab").AddComponent<BoxCollider>();
+		ALCenterLayout center = null;
+		ALSprite sprite = null;
+		ALLayoutableTransform placed = null;
+		buildTree(r =>
+		{
+			center = r.generateChild<ALCenterLayout>("center");
+			center.overrideLayoutArgs = args => { args.scale = 2; return args; };
+			sprite = center.generateSprite(sheet.Index, new Frame { bottomRight = new Vector2(10, 10) }, "sprite");
+			sprite.layoutMode = ALLayoutableTransform.LayoutMode.Position | ALLayoutableTransform.LayoutMode.AutoScale;
+			sprite.positionRatio = new Vector2(1, 0);
+			sprite.scale = 3;
+			placed = center.generateLayoutableFromPrefab(prefab);
+			placed.layoutMode = ALLayoutableTransform.LayoutMode.Position;
+			placed.positionRatio = new Vector2(.5f, .5f);
+		});
+		var size = root.layer.size;
+		Assert.Equal(new Vector2(size.x / 2, size.y / 2), (Vector2)center.transform.localPosition);
+		Assert.Equal(Vector3.one * 2, center.transform.localScale);
+		Assert.Equal(size.x / 4, sprite.transform.localPosition.x, 4);
+		Assert.Equal(-size.y / 4, sprite.transform.localPosition.y, 4);
+		Assert.Equal(Vector3.one * 3, sprite.transform.localScale);
+		Assert.NotSame(prefab, placed.mainComponent);
+		Assert.Same(center.transform, placed.tr.parent);
+		Assert.Equal(Vector2.zero, (Vector2)placed.tr.localPosition);
+		Assert.Null(prefab.transform.parent);
+	}
+
 	[Fact]
 	public void RatingBarSpreadsStarPairsAndDropsExtraStars()
 	{

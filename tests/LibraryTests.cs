@@ -67,7 +67,7 @@ public class LibraryTests
 	}
 
 	[Fact] // job 14
-	public void ActionSequenceRunsInOrderFinishesOnceAndStops()
+	public void ActionSequenceRunsInOrderFinishesOnceStopsAndResets()
 	{
 		var tr = Go().transform;
 		var log = new List<string>();
@@ -96,11 +96,21 @@ public class LibraryTests
 		slow.fire();
 		EngineHost.Step(10, 0.05f);
 		slow.stop();
+		Assert.False(slow.IsRunning);
 		var y = tr.localPosition.y;
 		Assert.InRange(y, 1f, 4f);
 		EngineHost.Step(40, 0.05f);
 		Assert.Equal(y, tr.localPosition.y);
 		Assert.Equal(1, finished);
+
+		// reset empties the sequence and starts it over from the first action
+		slow.reset();
+		Assert.Empty(slow.sequence);
+		slow.sequence.Add(new MoveTo(0.1f, tr, new Vector3(2, 0, 0)));
+		slow.fire();
+		EngineHost.Step(10, 0.05f);
+		Assert.Equal(new Vector3(2, 0, 0), tr.localPosition);
+		Assert.Equal(2, finished);
 	}
 
 	static Button4 Button(string name, int priority, bool hold, List<string> log)
@@ -189,7 +199,7 @@ public class LibraryTests
 		Assert.Equal(1, clicks);
 	}
 
-	[Fact] // job 21
+	[Fact] // job 21: the pool skips a hole in the list
 	public void PooledEffectPlaysStopsAndReturnsToPoolForReuse()
 	{
 		var prefab = Go("fx", false);
@@ -206,12 +216,16 @@ public class LibraryTests
 		fe.components = new MGFEComponent[] { fa, fp };
 		var cash = Go("cash").AddComponent<MGFullEffectCash>();
 		cash.effectList = new MGFullEffectCash.EffectList();
-		cash.effectList[0] = new MGFullEffectCash.EffectInfo { effectRes = fe, initialCashCount = 1 };
+		cash.effectList[1] = new MGFullEffectCash.EffectInfo { effectRes = fe, initialCashCount = 1 };
+		cash.effectList[3] = new MGFullEffectCash.EffectInfo();
 		var parent = Go("parent").transform;
 
-		var e = cash.PlayEffect(0, parent, new Vector3(1, 2, 3));
+		var e = cash.PlayEffect(1, parent, new Vector3(1, 2, 3));
+		Assert.NotSame(fe, e);
+		Assert.Equal(1, e.id);
 		Assert.True(e.gameObject.activeInHierarchy);
 		Assert.Equal(parent, e.tr.parent);
+		Assert.Equal(new Vector3(1, 2, 3), e.tr.localPosition);
 		var ps = e.GetComponent<ParticleSystem>();
 		Assert.True(e.GetComponent<Animation>().isPlaying);
 		Assert.True(ps.isPlaying);
@@ -221,7 +235,7 @@ public class LibraryTests
 		Assert.False(e.gameObject.activeSelf);
 		Assert.NotEqual(parent, e.tr.parent);
 		Assert.False(e.GetComponent<Animation>().isPlaying);
-		var again = cash.PlayEffect(0, parent, Vector3.zero);
+		var again = cash.PlayEffect(1, parent, Vector3.zero);
 		Assert.Same(e, again);
 		Assert.True(ps.isPlaying);
 	}

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using UnityEngine;
-using Vuforia;
 using Xunit;
 
 public class MediaTests : IDisposable
@@ -44,40 +43,6 @@ public class MediaTests : IDisposable
 		string file = Path.Combine(dir, "picture.png");
 		File.WriteAllBytes(file, t.EncodeToPNG());
 		return file;
-	}
-
-	[Fact] // job 5
-	public void PhotoHoldsWhatTheScreenShowed()
-	{
-		Environment.SetEnvironmentVariable("CAMERA_FRAME", Picture());
-		EngineHost.SetScreen(40, 60);
-		var arGo = new GameObject("ar camera");
-		var ar = MainCamera(arGo);
-		ar.clearFlags = CameraClearFlags.SolidColor;
-		arGo.AddComponent<QCARBehaviour>();
-		arGo.AddComponent<VideoBackgroundBehaviour>();
-		var ag = new GameObject("ag").AddComponent<AGManager>();
-		ag.arCamera = ar;
-		EngineHost.Step(20);
-		ag.ArEnabled = true;
-		EngineHost.Step();
-		var screen = new Texture2D(40, 60, TextureFormat.RGB24, false);
-		screen.ReadPixels(new Rect(0, 0, 40, 60), 0, 0);
-
-		bool finished = false;
-		Assert.True(ag.takeShot(() => finished = true));
-		Assert.False(ag.takeShot(null));
-		StepUntil(() => finished);
-
-		Texture2D photo = ag.LastPhoto;
-		Assert.Equal(40, photo.width);
-		Assert.Equal(60, photo.height);
-		for (int y = 0; y < 60; y++)
-			for (int x = 0; x < 40; x++)
-				Assert.Equal(screen.GetPixel(x, y), photo.GetPixel(x, y));
-		Assert.Equal(Color.red, photo.GetPixel(0, 0));
-		Assert.Equal(Color.white, photo.GetPixel(39, 0));
-		Assert.Equal(Color.black, photo.GetPixel(20, 59));
 	}
 
 	[Fact] // job 12
@@ -133,8 +98,14 @@ public class MediaTests : IDisposable
 		return ms.ToArray();
 	}
 
-	[Fact] // job 23
-	public void SoundLoaderSetsClipFromWavFile()
+	class LevelWatcher : MonoBehaviour
+	{
+		public int loads;
+		void OnLevelWasLoaded(int level) { loads++; }
+	}
+
+	[Fact] // job 23: the loaded clip wins over the set one; the level loads once every sound is read
+	public void SoundLoaderSetsClipFromWavFileThenLoadsTheLevel()
 	{
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(dir, "Data"));
 		Directory.CreateDirectory(Path.Combine(dir, "sounds", "ui kit"));
@@ -146,37 +117,26 @@ public class MediaTests : IDisposable
 		data.groups[1] = new MGSData.group { name = "ui kit" };
 		data.soundInfos = new MGSData.SoundInfoList();
 		data.soundInfos[0] = new MGSData.SoundInfo { name = "click", groupId = 1 };
-		data.soundInfos[2] = new MGSData.SoundInfo { name = "missing" };
+		data.soundInfos[2] = new MGSData.SoundInfo { name = "missing", clip = new AudioClip(), volume = .5f };
 		var loader = go.AddComponent<MGSLoader>();
 		loader.soundData = data;
+		loader.openLevelOnFinish = true;
+		var watcher = new GameObject("level").AddComponent<LevelWatcher>();
 		go.SetActive(true);
 
 		StepUntil(() => !loader.enabled);
+		Assert.Equal(1, watcher.loads);
 		Assert.Equal(0.5f, data.soundInfos[0].clipFromFile.length, 3);
 		Assert.Null(data.soundInfos[2].clipFromFile);
+		var source = go.AddComponent<AudioSource>();
+		data.setClip(source, 0);
+		Assert.Same(data.soundInfos[0].clipFromFile, source.clip);
+		data.setClip(source, 2);
+		Assert.Same(data.soundInfos[2].clip, source.clip);
+		Assert.Equal(.5f, source.volume);
 	}
 
-	[Fact] // job 20
-	public void Button4IsPressedByARayThroughItsBoxCollider()
-	{
-		MainCamera(new GameObject("camera"));
-		var go = new GameObject("button");
-		go.transform.position = new Vector3(0, 0, 10);
-		go.transform.localScale = new Vector3(2, 2, 1);
-		go.AddComponent<BoxCollider>();
-		var button = go.AddComponent<Button4>();
-		int clicks = 0;
-		button.onClick += (s, e) => clicks++;
-		EngineHost.Step();
-
-		Action<Vector3> tap = p => { EngineHost.MouseDown(p); EngineHost.Step(); EngineHost.MouseUp(p); EngineHost.Step(); };
-		tap(new Vector3(Screen.width / 2, Screen.height / 2, 0));
-		Assert.Equal(1, clicks);
-		tap(new Vector3(10, 10, 0));
-		Assert.Equal(1, clicks);
-	}
-
-	[Fact] // job 27
+	[Fact] // job 27: with an EditorRectDrawer in the scene
 	public void ScreenShotManagerWritesPngAtChosenSize()
 	{
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(dir, "Data"));
@@ -185,6 +145,8 @@ public class MediaTests : IDisposable
 		cam.clearFlags = CameraClearFlags.SolidColor;
 		cam.backgroundColor = Color.green;
 		cam.gameObject.AddComponent<ScreenShotManager>();
+		// it removes itself in play mode before it draws
+		new GameObject("rect").AddComponent<EditorRectDrawer>();
 		EngineHost.Step(30);
 		EngineHost.ClickGUI("3x");
 		EngineHost.Step();

@@ -124,10 +124,22 @@ public class SceneTests : IDisposable
 		Assert.False(active(scene.MainMenu));
 		Assert.Equal(-0.5f, scene.MainMenu.widget.leftAnchor.relative, 3);
 		Assert.Equal(0, scene.About.widget.leftAnchor.relative, 3);
-		scene.Gui.popToMenu(scene.MainMenu, GUIManager.MenuAnimation.None);
+		// On pop the slide plays backwards: 0.12 s of 0.3 s leaves 0.6 of it, eased to 0.84.
+		scene.Gui.popToMenu(scene.MainMenu, GUIManager.MenuAnimation.SlideToLeft);
+		EngineHost.Step(6, 0.02f);
+		Assert.Equal(-0.42f, scene.MainMenu.widget.leftAnchor.relative, 3);
+		Assert.Equal(0.16f, scene.About.widget.leftAnchor.relative, 3);
+		run(0.4f);
 		Assert.False(active(scene.About));
-		Assert.Equal(1, scene.MainMenu.widget.alpha);
-		Assert.Equal(0, scene.MainMenu.widget.leftAnchor.relative);
+		Assert.Equal(0, scene.MainMenu.widget.leftAnchor.relative, 3);
+		scene.Gui.pushMenu(scene.About, GUIManager.MenuAnimation.None);
+		Assert.False(active(scene.MainMenu));
+		Assert.Equal(1, scene.About.widget.alpha);
+		Assert.Equal(0, scene.About.widget.leftAnchor.relative);
+		scene.Gui.popToMenuSlidind(scene.MainMenu);
+		Assert.True(active(scene.MainMenu));
+		run(0.4f);
+		Assert.False(active(scene.About));
 
 		// The camera screen is laggy: the switch waits for a calm frame, or 0.5 s; a request meanwhile is dropped.
 		scene.Gui.pushMenuSlidind(scene.CameraMenu);
@@ -238,6 +250,7 @@ public class SceneTests : IDisposable
 		tap(scene, "back");
 		Assert.True(active(scene.CameraMenu));
 		Assert.False(active(scene.ImageOptions));
+		Assert.Same(shot, scene.CameraMenu.lastImage.mainTexture);
 		tap(scene, "last");
 		Assert.True(active(scene.ImageOptions));
 		Assert.Same(shot, scene.ImageOptions.background.mainTexture);
@@ -317,12 +330,15 @@ public class SceneTests : IDisposable
 			var cells = scene.Maps.table.GetComponentsInChildren<MapsViewCell>();
 			Assert.Equal(new[] { "Anitkabir", "Kordon" }, cells.Select(c => c.title.text));
 			Assert.Equal("Izmir", cells[1].subTitle.text);
-			Assert.True(cells[1].transform.localPosition.y < cells[0].transform.localPosition.y);
+			float top = cells[0].transform.localPosition.y;
+			Assert.True(cells[1].transform.localPosition.y < top);
 			tap(scene, "back");
 			tap(scene, "maps");
 			var again = scene.Maps.table.GetComponentsInChildren<MapsViewCell>();
 			Assert.Equal(2, again.Length);
 			Assert.Empty(again.Intersect(cells));
+			// the destroyed cells no longer take the table's first places
+			Assert.Equal(top, again[0].transform.localPosition.y);
 		}
 		finally
 		{

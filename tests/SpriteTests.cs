@@ -14,7 +14,6 @@ public class SpriteTests
 		sheet.material = new Material(Shader.Find("Unlit/Transparent")) { mainTexture = tex };
 		add(sheet, "a", 1, 0, 3, 1);
 		add(sheet, "b", 2, 0, 4, 1);
-		add(sheet, "all", 0, 0, 4096, 4096);
 		for (int i = 0; i < 5; i++) add(sheet, "run00" + i + ".png", i, 0, i + 1, 1);
 		return sheet;
 	}
@@ -64,19 +63,48 @@ public class SpriteTests
 		Assert.Equal(0, sheet.Count);
 	}
 
+	// The pick samples the frame as it is drawn, in the texture's own pixels.
 	[Fact]
 	public void RayPickingHitsOpaquePixelsOnly()
 	{
-		makeSheet();
-		var sprite = Sprite.construct(0, "all");
+		var tex = new Texture2D(64, 64);
+		for (int y = 0; y < 64; y++)
+			for (int x = 0; x < 64; x++)
+				tex.SetPixel(x, y, x < 32 && y >= 32 ? Color.white : Color.clear);
+		var sheet = new GameObject("sheet").AddComponent<SpriteSheet>();
+		sheet.material = new Material(Shader.Find("Unlit/Transparent")) { mainTexture = tex };
+		add(sheet, "quarter", 0, 0, 64, 64);
+		var sprite = Sprite.construct(0, "quarter");
+		Vector3 topLeft = new Vector3(-.16f, .16f, -10), bottomLeft = new Vector3(-.16f, -.16f, -10), topRight = new Vector3(.16f, .16f, -10);
 
-		Assert.True(sprite.rayCast(new Ray(new Vector3(-10, 0, -10), Vector3.forward)).hit);
-		Assert.False(sprite.rayCast(new Ray(new Vector3(15, 0, -10), Vector3.forward)).hit);
-		Assert.False(sprite.rayCast(new Ray(new Vector3(30, 0, -10), Vector3.forward)).hit);
+		Assert.True(sprite.rayCast(new Ray(topLeft, Vector3.forward)).hit);
+		Assert.False(sprite.rayCast(new Ray(bottomLeft, Vector3.forward)).hit);
+		Assert.False(sprite.rayCast(new Ray(topRight, Vector3.forward)).hit);
+		Assert.False(sprite.rayCast(new Ray(new Vector3(1, 0, -10), Vector3.forward)).hit);
+	}
+
+	[Fact]
+	public void CollidersTakeTheFrameSizeAndFrameNameHolderRestoresTheFrame()
+	{
+		var sheet = makeSheet();
+		add(sheet, "big", 0, 0, 200, 100);
+		var sprite = Sprite.construct(0, "big");
+		sprite.addCollider();
+		Assert.Equal(new Vector3(2, 1, .1f), sprite.Collider.size);
+		Assert.Equal(new Vector2(2, 1), sprite.addCollider2D().size);
+		Assert.Equal(1f, sprite.addSphereCollider().radius);
+
+		var holder = sprite.gameObject.AddComponent<FrameNameHolder>();
+		holder.setFrameAndName(sprite);
+		Assert.Equal("big", holder.frameName);
+		sprite.setFrameName("a");
+		EngineHost.Step();
+		Assert.True(holder == null);
+		Assert.True(sprite.Frame == sheet.getFrame("big"));
 	}
 
 	// Steps of 1.5 animation frames keep the picked indexes off integer boundaries.
-	static int[] play(SpriteAnimation.PlayMode mode, int frames)
+	static int[] play(SpriteAnimation.PlayMode mode, int frames, SpriteAnimation.PlayMode? queued = null)
 	{
 		var sheet = makeSheet();
 		var sprite = Sprite.construct(0, "run000.png");
@@ -85,6 +113,7 @@ public class SpriteTests
 		SpriteAnimation.addFrames("run", 0, 4, ref count, 3, anim, sheet);
 		anim.animations.Add(new SpriteAnimation.Animation(0, 4, mode));
 		anim.playAnimationAt(1, 0);
+		if (queued != null) anim.addToQueueAt(1, 0, queued.Value);
 		var shown = new int[frames];
 		for (int i = 0; i < frames; i++)
 		{
@@ -104,6 +133,15 @@ public class SpriteTests
 	public void AnimationStepsFramesPingPongForthAndBackOnce()
 	{
 		Assert.Equal(new[] { 0, 1, 3, 3, 2, 0, 0, 0 }, play(SpriteAnimation.PlayMode.PingPong, 8));
+	}
+
+	[Fact]
+	public void AnimationLoopsPingPongLoopsPlaysBackwardAndRunsItsQueue()
+	{
+		Assert.Equal(new[] { 0, 1, 3, 4, 1, 2, 4 }, play(SpriteAnimation.PlayMode.Loop, 7));
+		Assert.Equal(new[] { 0, 1, 3, 4, 2, 1, 1, 2 }, play(SpriteAnimation.PlayMode.PingPongLoop, 8));
+		Assert.Equal(new[] { 4, 2, 1, 0, 0 }, play(SpriteAnimation.PlayMode.Backward, 5));
+		Assert.Equal(new[] { 0, 1, 3, 4, 4, 2, 1, 0, 0 }, play(SpriteAnimation.PlayMode.OneShot, 9, SpriteAnimation.PlayMode.Backward));
 	}
 
 	[Fact]

@@ -91,9 +91,16 @@ namespace UnityEngine
 			callAll("Update", true);
 			Coroutine.resume(false);
 			callAll("LateUpdate", true);
+			destroyPending();
 			foreach (Camera cam in Camera.allCameras.OrderBy(c => c.depth)) cam.Render();
 			callAll("OnGUI", false);
 			Coroutine.resume(true);
+			destroyPending();
+		}
+
+		// the destroys asked for so far in this frame
+		static void destroyPending()
+		{
 			Object[] doomed = pendingDestroy.ToArray();
 			pendingDestroy.Clear();
 			foreach (Object o in doomed) Object.DestroyImmediate(o);
