@@ -12,7 +12,6 @@ public class UIWidget : MonoBehaviour
 		public float relative;
 		public int absolute;
 
-		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
 	}
 

@@ -1,6 +1,4 @@
-// Stand-in for the engine (UnityEngine): Animation and AnimationClip (clips are kept by name and played by flag; nothing is animated).
-using System.Collections.Generic;
-
+// Stand-in for the engine (UnityEngine): Animation and AnimationClip (the default clip is played by flag; added clips are dropped; nothing is animated).
 namespace UnityEngine
 {
 	public class AnimationClip : Object
@@ -11,21 +9,14 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		[SerializeField] List<string> names = new List<string>();
-		[SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
 
 		public bool isPlaying { get; private set; }
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			int i = names.IndexOf(newName);
-			if (i >= 0) clips[i] = clip;
-			else { names.Add(newName); clips.Add(clip); }
-		}
+		// Added clips are not kept: only the default clip is ever played.
+		public void AddClip(AnimationClip clip, string newName) { }
 
 		// Plays the default clip; false when there is none.
 		public bool Play() { return isPlaying = clip != null; }
-		public bool Play(string animation) { return isPlaying = names.Contains(animation); }
 		public void Stop() { isPlaying = false; }
 	}
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		internal bool running { get { return !destroyed && isEnabled && go.activeInHierarchy; } }
 		internal override bool isFindable() { return go.activeInHierarchy; }
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		static double fixedTime, fixedDone;
 
 		public static RuntimePlatform Platform { get { return Application.platform; } set { Application.platformSet = value; } }
-		public static bool IsEditor { get { return Application.isEditor; } set { Application.editorSet = value; } }
 		public static bool IsPlaying { get { return Application.playing; } set { Application.playing = value; } }
 		public static bool HasGyroscope { get; set; }
 		public static Vector3 Gravity { get { return Input.gyro.gravity; } set { Input.gyro.gravity = value; } }

@@ -1,9 +1,8 @@
-// Stand-in for the engine (UnityEngine): GUITexture, a screen-space picture placed by its transform (viewport units) and pixel inset.
+// Stand-in for the engine (UnityEngine): GUITexture, a screen-space rectangle placed by its transform (viewport units) and pixel inset (no picture is kept).
 namespace UnityEngine
 {
 	public sealed class GUITexture : Behaviour
 	{
-		public Texture texture;
 		public Rect pixelInset;
 
 		public Rect GetScreenRect()

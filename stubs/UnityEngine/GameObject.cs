@@ -37,8 +37,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Component c = Component.create(type, this);
 			components.Add(c);
 			EngineHost.added(c);
@@ -98,24 +97,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.Trim('/').Split('/');
-				foreach (GameObject go in EngineHost.objects)
-					if (go.tr.parent == null && go.name == parts[0] && go.activeInHierarchy)
-					{
-						Transform t = go.tr;
-						for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
-			foreach (GameObject go in EngineHost.objects)
-				if (go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return EngineHost.objects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();

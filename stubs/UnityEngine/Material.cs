@@ -1,30 +1,26 @@
-// Stand-in for the engine (UnityEngine): Material, Shader and MaterialPropertyBlock (values are kept, nothing is shaded).
+// Stand-in for the engine (UnityEngine): Material (texture, colour and render queue are kept, the shader is not), Shader and MaterialPropertyBlock (its values are dropped); nothing is shaded.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Material : Object
 	{
-		[SerializeField] Shader m_Shader;
 		[SerializeField] Texture m_MainTexture;
 		[SerializeField] Color m_Color = Color.white;
 		[SerializeField] int m_RenderQueue = 2000;
 
 		public Material(Shader shader)
 		{
-			m_Shader = shader;
 			name = "";
 		}
 		public Material(Material source)
 		{
-			m_Shader = source.m_Shader;
 			m_MainTexture = source.m_MainTexture;
 			m_Color = source.m_Color;
 			m_RenderQueue = source.m_RenderQueue;
 			name = source.name;
 		}
 
-		public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
 		public Texture mainTexture { get { return m_MainTexture; } set { m_MainTexture = value; } }
 		public Color color { get { return m_Color; } set { m_Color = value; } }
 		public int renderQueue { get { return m_RenderQueue; } set { m_RenderQueue = value; } }

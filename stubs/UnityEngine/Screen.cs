@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
 
 	public static partial class Screen
 	{

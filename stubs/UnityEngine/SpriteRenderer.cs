@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): Sprite (Sprite.Create), SpriteMeshType and SpriteRenderer.
 namespace UnityEngine
 {
-	public enum SpriteMeshType { FullRect, Tight }
+	public enum SpriteMeshType { FullRect }
 
 	public sealed class Sprite : Object
 	{
@@ -17,6 +17,5 @@ namespace UnityEngine
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 }

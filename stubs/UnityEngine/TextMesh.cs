@@ -1,9 +1,5 @@
-// Stand-in for the engine (UnityEngine): TextMesh (its text and colour are kept; nothing is drawn).
+// Stand-in for the engine (UnityEngine): TextMesh (only the component type; it holds no text and nothing is drawn).
 namespace UnityEngine
 {
-	public sealed class TextMesh : Component
-	{
-		public string text;
-		public Color color = Color.white;
-	}
+	public sealed class TextMesh : Component { }
 }

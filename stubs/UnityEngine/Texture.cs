@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): Texture, the pixel buffer under every texture, render target and the screen.
 namespace UnityEngine
 {
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Point, Bilinear }
 
 	public class Texture : Object
 	{

@@ -1,4 +1,4 @@
-// Stand-in for the AR SDK's camera device: CameraDevice, its frame (the image file CAMERA_FRAME names) and Image.
+// Stand-in for the AR SDK's camera device: CameraDevice, its frame (the image file CAMERA_FRAME names) and Image (RGB888 or GRAYSCALE).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,9 +64,10 @@ namespace Vuforia
 			return true;
 		}
 
+		// Frames come only in the formats the app registers, RGB888 and GRAYSCALE; other formats are refused.
 		public bool SetFrameFormat(Image.PIXEL_FORMAT format, bool enabled)
 		{
-			if (format == Image.PIXEL_FORMAT.UNKNOWN_FORMAT)
+			if (format != Image.PIXEL_FORMAT.RGB888 && format != Image.PIXEL_FORMAT.GRAYSCALE)
 				return false;
 			if (enabled)
 				mFormats.Add(format);
@@ -127,7 +128,7 @@ namespace Vuforia
 		}
 	}
 
-	// A camera frame in one pixel format; rows run bottom to top, as the engine's textures hold them.
+	// A camera frame in RGB888 or GRAYSCALE; rows run bottom to top, as the engine's textures hold them.
 	public class Image
 	{
 		public enum PIXEL_FORMAT { UNKNOWN_FORMAT, RGB565, RGB888, GRAYSCALE, RGBA8888 }
@@ -140,7 +141,7 @@ namespace Vuforia
 			mFormat = format;
 			Width = BufferWidth = width;
 			Height = BufferHeight = height;
-			int bytesPerPixel = format == PIXEL_FORMAT.RGBA8888 ? 4 : format == PIXEL_FORMAT.RGB888 ? 3 : format == PIXEL_FORMAT.RGB565 ? 2 : 1;
+			int bytesPerPixel = format == PIXEL_FORMAT.RGB888 ? 3 : 1;
 			Stride = width * bytesPerPixel;
 			mPixels = new byte[Stride * height];
 			for (int i = 0; i < frame.Length; i++)
@@ -149,18 +150,10 @@ namespace Vuforia
 				int o = i * bytesPerPixel;
 				switch (format)
 				{
-					case PIXEL_FORMAT.RGBA8888:
-						mPixels[o + 3] = toByte(c.a);
-						goto case PIXEL_FORMAT.RGB888;
 					case PIXEL_FORMAT.RGB888:
 						mPixels[o] = toByte(c.r);
 						mPixels[o + 1] = toByte(c.g);
 						mPixels[o + 2] = toByte(c.b);
-						break;
-					case PIXEL_FORMAT.RGB565:
-						int v = (toByte(c.r) >> 3) << 11 | (toByte(c.g) >> 2) << 5 | toByte(c.b) >> 3;
-						mPixels[o] = (byte)v;
-						mPixels[o + 1] = (byte)(v >> 8);
 						break;
 					default:
 						mPixels[o] = toByte(0.299f * c.r + 0.587f * c.g + 0.114f * c.b);
@@ -184,15 +177,8 @@ namespace Vuforia
 				int o = i * bytesPerPixel;
 				switch (mFormat)
 				{
-					case PIXEL_FORMAT.RGBA8888:
-						colors[i] = new Color(mPixels[o] / 255f, mPixels[o + 1] / 255f, mPixels[o + 2] / 255f, mPixels[o + 3] / 255f);
-						break;
 					case PIXEL_FORMAT.RGB888:
 						colors[i] = new Color(mPixels[o] / 255f, mPixels[o + 1] / 255f, mPixels[o + 2] / 255f, 1);
-						break;
-					case PIXEL_FORMAT.RGB565:
-						int v = mPixels[o] | mPixels[o + 1] << 8;
-						colors[i] = new Color((v >> 11) / 31f, (v >> 5 & 63) / 63f, (v & 31) / 31f, 1);
 						break;
 					default:
 						colors[i] = new Color(mPixels[o] / 255f, mPixels[o] / 255f, mPixels[o] / 255f, 1);
