@@ -8,8 +8,6 @@ using Vuforia;
 /// </summary>
 public class SceneBuilder
 {
-	public Camera ArCamera;
-	public Camera UiCamera;
 	public Light FlashLight;
 	public AGManager Ag;
 	public GUIManager Gui;
@@ -25,7 +23,7 @@ public class SceneBuilder
 		var ar = new GameObject("AR Camera");
 		ar.SetActive(false);
 		ar.tag = "MainCamera";
-		ArCamera = ar.AddComponent<Camera>();
+		var arCamera = ar.AddComponent<Camera>();
 		ar.AddComponent<QCARBehaviour>();
 		ar.AddComponent<VideoBackgroundBehaviour>();
 		FlashLight = Child(ar.transform, "Flash Light").AddComponent<Light>();
@@ -33,7 +31,7 @@ public class SceneBuilder
 		var agObject = new GameObject("AGManager");
 		agObject.SetActive(false);
 		Ag = agObject.AddComponent<AGManager>();
-		Ag.arCamera = ArCamera;
+		Ag.arCamera = arCamera;
 		var quad = Child(agObject.transform, "Quad");
 		quad.AddComponent<MeshFilter>();
 		quad.AddComponent<MeshRenderer>();
@@ -43,10 +41,10 @@ public class SceneBuilder
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
 		var uiRoot = root.AddComponent<UIRoot>();
-		UiCamera = Child(root.transform, "UI Camera").AddComponent<Camera>();
-		UiCamera.orthographic = true;
-		UiCamera.depth = 1;
-		UiCamera.clearFlags = CameraClearFlags.Depth;
+		var uiCamera = Child(root.transform, "UI Camera").AddComponent<Camera>();
+		uiCamera.orthographic = true;
+		uiCamera.depth = 1;
+		uiCamera.clearFlags = CameraClearFlags.Depth;
 		var gm = Child(root.transform, "GUIManager");
 		gm.AddComponent<UIPanel>();
 		Gui = gm.AddComponent<GUIManager>();
@@ -149,11 +147,8 @@ public class SceneBuilder
 		var screens = Tutorial.gameObject.activeInHierarchy ? new Component[] { Tutorial, Gui } : new Component[] { Gui };
 		foreach (var screen in screens)
 			foreach (var button in screen.GetComponentsInChildren<UIButton>())
-				if (button.name == name && button.isEnabled)
-				{
-					EngineHost.ClickButton(button);
+				if (button.name == name && EngineHost.ClickButton(button))
 					return true;
-				}
 		return false;
 	}
 

@@ -150,10 +150,7 @@ public class ALLayout : MonoBehaviour, ALLayoutable, ALHasRect
             }
             else
             {
-                children.RemoveAt(i);
-
-                if ( childRemoved != null )
-                    childRemoved(this, new HierarchyEventArgs(i));
+                removeChildAt(i);
             }
         }
     }

@@ -431,11 +431,8 @@ public class Sprite : FrameDisplayer,ISelectableSceneObject,IComparable<Sprite>
         var difFrame = frame.bottomRight - frame.topLeft;
         var posFrame = frame.topLeft + new Vector2(difFrame.x * xPcent, difFrame.y * yPcent);
 
-        // Frame coordinates are divided by the texture's size to get UV, and y is flipped because
-        // texture v runs from the bottom.
-        posFrame.x /= tex.width;
-        posFrame.y /= tex.height;
-        posFrame.y = 1 - posFrame.y; 
+        // Frame pixels to texture coordinates, as drawi takes them.
+        posFrame = Sheet.multiplyUv(posFrame);
         
         // If pixel reading throws, the pick counts as a hit, because only a clear alpha below
         // 0.001 rejects it.

@@ -66,8 +66,7 @@ public class WebServer
 			for (int read = 0, n; read < length && (n = stream.Read(body, read, length - read)) > 0; read += n) { }
 
 			// Absolute form (proxy) or origin form: keep the path only.
-			string target = request[1];
-			string path = Uri.UnescapeDataString((target.StartsWith("/") ? new Uri(new Uri("http://127.0.0.1"), target) : new Uri(target)).AbsolutePath);
+			string path = Uri.UnescapeDataString(new Uri(new Uri("http://127.0.0.1"), request[1]).AbsolutePath);
 
 			if (request[0] == "POST")
 			{

@@ -52,11 +52,7 @@ public class LibraryTests
 			Go("ag").AddComponent<AGManager>();
 			var menu = Go("menu");
 			menu.AddComponent<MainMenuManager>().background = menu.AddComponent<UITexture>();
-			for (int i = 0; i < 300 && !PlayerPrefs.HasKey(MapLocationData.MAP_LOCATIONS_KEY); i++)
-			{
-				EngineHost.Step();
-				System.Threading.Thread.Sleep(5);
-			}
+			SceneTests.until(() => PlayerPrefs.HasKey(MapLocationData.MAP_LOCATIONS_KEY));
 			var saved = PlayerPrefs.GetString(MapLocationData.MAP_LOCATIONS_KEY);
 			Assert.Equal(json, saved);
 			var loc = MapLocationData.deserialize(saved)[0];
@@ -132,7 +128,7 @@ public class LibraryTests
 		MainCamera();
 		var log = new List<string>();
 		var c = Button("c", 3, true, log);
-		var b = Button("b", 2, true, log);
+		Button("b", 2, true, log);
 		Button("a", 1, false, log);
 		EngineHost.Step();
 		var centre = new Vector3(540, 960, 0);

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -28,12 +27,6 @@ public class MediaTests : IDisposable
 		return c;
 	}
 
-	static void StepUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 500 && !done(); i++) { EngineHost.Step(); Thread.Sleep(2); }
-		Assert.True(done());
-	}
-
 	// 4x2 picture: red, green, blue, white on the bottom row, black above.
 	string Picture()
 	{
@@ -59,7 +52,7 @@ public class MediaTests : IDisposable
 		InternetResourceCash.Shared.getText(new Uri(text).AbsoluteUri, s => gotText = s);
 		InternetResourceCash.Shared.getImage(image, t => gotImage = t);
 		InternetResourceCash.Shared.getImage(missing, t => { missingDone = true; missingImage = t; });
-		StepUntil(() => gotText != null && gotImage != null && missingDone);
+		SceneTests.until(() => gotText != null && gotImage != null && missingDone);
 
 		Assert.Equal("hello", gotText);
 		Assert.Equal(4, gotImage.width);
@@ -77,7 +70,7 @@ public class MediaTests : IDisposable
 			string got = null;
 			bool done = false;
 			InternetResourceCash.Shared.getText(new Uri(file(i)).AbsoluteUri, s => { got = s; done = true; });
-			StepUntil(() => done);
+			SceneTests.until(() => done);
 			return got;
 		};
 		Assert.Null(fetch(0));
@@ -124,7 +117,7 @@ public class MediaTests : IDisposable
 		var watcher = new GameObject("level").AddComponent<LevelWatcher>();
 		go.SetActive(true);
 
-		StepUntil(() => !loader.enabled);
+		SceneTests.until(() => !loader.enabled);
 		Assert.Equal(1, watcher.loads);
 		Assert.Equal(0.5f, data.soundInfos[0].clipFromFile.length, 3);
 		Assert.Null(data.soundInfos[2].clipFromFile);

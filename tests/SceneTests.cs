@@ -58,8 +58,8 @@ public class SceneTests : IDisposable
 		EngineHost.Step((int)Math.Ceiling(seconds * 60));
 	}
 
-	// Steps frames in real time until done holds (web replies come in the background).
-	static void until(Func<bool> done)
+	// Steps frames in real time until done holds (web replies and file reads come in the background).
+	internal static void until(Func<bool> done)
 	{
 		var clock = Stopwatch.StartNew();
 		while (!done() && clock.ElapsedMilliseconds < 5000)

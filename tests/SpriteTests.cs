@@ -45,6 +45,12 @@ public class SpriteTests
 		Assert.Equal(new Vector2(1, 0), sheet.uv[2]);
 		Assert.Equal(far.color, sheet.colors[0]);
 		Assert.Equal(near.color, sheet.colors[4]);
+
+		// the engine's own sprite takes the frame's pixels, y from the bottom
+		var engineSprite = far.generateUnitySprite();
+		Assert.Same(sheet.material.mainTexture, engineSprite.sprite.texture);
+		Assert.Equal(new Rect(2, 0, 2, 1), engineSprite.sprite.rect);
+		Assert.Equal(far.transform.position, engineSprite.transform.position);
 	}
 
 	[Fact]

@@ -16,5 +16,4 @@ public class UIPanel : MonoBehaviour
 		return new Vector2(Screen.width, Screen.height);
 	}
 
-	internal Vector2 viewCentre { get { return clipOffset; } }
 }

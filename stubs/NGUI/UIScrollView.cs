@@ -8,36 +8,22 @@ public class UIScrollView : MonoBehaviour
 	public delegate void OnDragNotification();
 
 	public OnDragNotification onStoppedMoving;
-	bool dragging;
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
 	// Undoes all scrolling: the content is back where it was before any drag.
 	public void ResetPosition()
 	{
-		dragging = false;
 		move(panel.clipOffset);
 	}
 
-	internal void press(bool pressed)
+	// A drag by delta, then the release: the view springs back inside the content and onStoppedMoving follows.
+	internal void dragBy(Vector2 delta)
 	{
-		if (pressed)
-		{
-			dragging = true;
-			return;
-		}
-		if (!dragging)
-			return;
-		dragging = false;
+		move(delta);
 		restrictWithinBounds();
 		if (onStoppedMoving != null)
 			onStoppedMoving();
-	}
-
-	internal void drag(Vector2 delta)
-	{
-		if (dragging)
-			move(delta);
 	}
 
 	void move(Vector2 delta)
@@ -71,7 +57,7 @@ public class UIScrollView : MonoBehaviour
 		}
 		if (!any)
 			return;
-		Vector2 viewMin = p.viewCentre - p.GetViewSize() * 0.5f, viewMax = p.viewCentre + p.GetViewSize() * 0.5f;
+		Vector2 viewMin = p.clipOffset - p.GetViewSize() * 0.5f, viewMax = p.clipOffset + p.GetViewSize() * 0.5f;
 		move(new Vector2(fit(viewMin.x, viewMax.x, min.x, max.x), fit(viewMin.y, viewMax.y, min.y, max.y)));
 	}
 

@@ -65,7 +65,7 @@ public class UIWidget : MonoBehaviour
 		}
 		else if (p)
 		{
-			Vector2 centre = p.viewCentre, half = p.GetViewSize() * 0.5f;
+			Vector2 centre = p.clipOffset, half = p.GetViewSize() * 0.5f;
 			min = centre - half;
 			max = centre + half;
 		}

@@ -42,12 +42,11 @@ namespace UnityEngine
 			}
 		}
 
-		// one scene here: loading a level sends OnLevelWasLoaded(level) to every active behaviour
-		public static void LoadLevel(int index)
+		// one scene here: loading a level sends OnLevelWasLoaded with its index, 0, to every active behaviour
+		public static void LoadLevel(string name)
 		{
-			EngineHost.broadcast("OnLevelWasLoaded", index);
+			EngineHost.broadcast("OnLevelWasLoaded", 0);
 		}
-		public static void LoadLevel(string name) { LoadLevel(0); }
 	}
 
 	public static class SystemInfo

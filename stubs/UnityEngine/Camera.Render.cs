@@ -9,11 +9,6 @@ namespace UnityEngine
 
 		internal RenderTexture target { get { return m_TargetTexture != null ? m_TargetTexture : Screen.buffer; } }
 
-		partial void targetSize(ref int width, ref int height)
-		{
-			if (m_TargetTexture != null) { width = m_TargetTexture.width; height = m_TargetTexture.height; }
-		}
-
 		// Meshes are not drawn: a camera only clears its target; Depth and Nothing keep what is there.
 		partial void clearTarget()
 		{

@@ -11,7 +11,6 @@ namespace UnityEngine
 		// the AR SDK stand-in draws its video background here, between clearing and OnPostRender
 		internal static Action<Camera> onDraw;
 
-		[SerializeField] float m_aspect = -1f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
@@ -45,23 +44,18 @@ namespace UnityEngine
 			}
 		}
 
-		partial void targetSize(ref int width, ref int height);
 		partial void clearTarget();
 
-		public int pixelWidth { get { int w = Screen.width, h = Screen.height; targetSize(ref w, ref h); return w; } }
-		public int pixelHeight { get { int w = Screen.width, h = Screen.height; targetSize(ref w, ref h); return h; } }
-		public float aspect
-		{
-			get { return m_aspect > 0 ? m_aspect : (float)pixelWidth / pixelHeight; }
-			set { m_aspect = value; }
-		}
+		public int pixelWidth { get { return target.width; } }
+		public int pixelHeight { get { return target.height; } }
+		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
 		public void Render()
 		{
-			SendMessage("OnPreRender", null, SendMessageOptions.DontRequireReceiver);
+			gameObject.sendToAll("OnPreRender");
 			clearTarget();
 			if (onDraw != null) onDraw(this);
-			SendMessage("OnPostRender", null, SendMessageOptions.DontRequireReceiver);
+			gameObject.sendToAll("OnPostRender");
 		}
 
 		// half extents of the view at distance 1 (perspective) or of the box (orthographic)

@@ -56,7 +56,7 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				Component copy = Component.create(c.GetType(), go);
 				go.components.Add(copy);
-				EngineHost.registerClone(copy);
+				EngineHost.added(copy);
 				map[c] = copy;
 			}
 			foreach (Transform child in st.children)

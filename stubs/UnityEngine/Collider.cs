@@ -8,16 +8,15 @@ namespace UnityEngine
 		[SerializeField] bool m_Enabled = true;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		internal override bool isEnabled { get { return m_Enabled; } }
 
 		// A ray starting inside the collider does not hit it, as in the engine.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
 			float t;
-			if (!m_Enabled || !gameObject.activeInHierarchy || !hit(ray, out t) || t < 0 || t * ray.direction.magnitude > maxDistance)
+			if (!m_Enabled || !gameObject.activeInHierarchy || !hit(ray, out t) || t < 0 || t > maxDistance)
 				return false;
-			hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t * ray.direction.magnitude };
+			hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t };
 			return true;
 		}
 

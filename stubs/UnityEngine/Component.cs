@@ -6,23 +6,14 @@ namespace UnityEngine
 {
 	public class Component : Object
 	{
-		[ThreadStatic] static GameObject constructingFor;
 		GameObject go;
 		internal bool awoken, started;
 
-		public Component() { go = constructingFor; }
-
 		internal static Component create(Type type, GameObject owner)
 		{
-			GameObject outer = constructingFor;
-			constructingFor = owner;
-			try
-			{
-				Component c = (Component)Activator.CreateInstance(type, true);
-				c.go = owner;
-				return c;
-			}
-			finally { constructingFor = outer; }
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.go = owner;
+			return c;
 		}
 
 		public GameObject gameObject { get { return go; } }
@@ -41,7 +32,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
 
 		internal override void destroyNow()
 		{

@@ -8,12 +8,9 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -51,16 +48,10 @@ namespace UnityEngine
 			if (!more)
 			{
 				done = true;
-				// whoever waits on this one goes on at once
-				foreach (Coroutine co in running.ToArray())
-					if (co.waitingOn == this && !co.done) co.step();
 				return;
 			}
 			waitingOn = routine.Current;
 			yieldFrame = Time.frameCount;
-			if (waitingOn is IEnumerator && !(waitingOn is CustomYieldInstruction))
-				waitingOn = start(owner, (IEnumerator)waitingOn);
-			if (waitingOn is Coroutine && ((Coroutine)waitingOn).done) step();
 		}
 
 		bool ready(bool endOfFrame)
@@ -68,7 +59,6 @@ namespace UnityEngine
 			if (waitingOn is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame || Time.frameCount == yieldFrame) return false;
 			if (waitingOn is CustomYieldInstruction) return !((CustomYieldInstruction)waitingOn).keepWaiting;
-			if (waitingOn is Coroutine) return ((Coroutine)waitingOn).done;
 			return true;
 		}
 

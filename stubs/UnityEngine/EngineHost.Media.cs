@@ -11,7 +11,6 @@ namespace UnityEngine
 			RenderTexture.active = null;
 			GUI.matrix = Matrix4x4.identity;
 			GUI.enabled = true;
-			Physics.gravity = new Vector3(0, -9.81f, 0);
 			guiClick = null;
 			com.evlalio.file.Paths.Gallery.Clear();
 			com.evlalio.file.Paths.SharedFile = com.evlalio.file.Paths.SharedText = null;

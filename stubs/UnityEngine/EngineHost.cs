@@ -1,6 +1,5 @@
 // Stand-in for the engine (UnityEngine): the host that runs the scene's frames (used by the example and the tests).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -138,22 +137,22 @@ namespace UnityEngine
 		internal static void added(Component c)
 		{
 			live.Add(c);
-			if (!c.gameObject.activeInHierarchy || !runs(c)) return;
-			c.awoken = true;
-			send(c, "Awake", null);
+			if (c.gameObject.activeInHierarchy && runs(c)) wake(c);
+		}
+
+		// Awake once, then OnEnable when it runs
+		static void wake(Component c)
+		{
+			if (!c.awoken) { c.awoken = true; send(c, "Awake", null); }
 			if (c.running) send(c, "OnEnable", null);
 		}
 
 		internal static void removed(Component c) { live.Remove(c); }
 
-		internal static void registerClone(Component c) { live.Add(c); }
-
 		// a Behaviour is being enabled / disabled (or destroyed)
 		internal static void enable(Component c)
 		{
-			if (!c.gameObject.activeInHierarchy || c.destroyed || !runs(c)) return;
-			if (!c.awoken) { c.awoken = true; send(c, "Awake", null); }
-			send(c, "OnEnable", null);
+			if (c.gameObject.activeInHierarchy && !c.destroyed && runs(c)) wake(c);
 		}
 		internal static void disable(Component c)
 		{
@@ -173,9 +172,7 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				if (!go.activeInHierarchy) return;
-				if (c.destroyed || !runs(c)) continue;
-				if (!c.awoken) { c.awoken = true; send(c, "Awake", null); }
-				if (c.running) send(c, "OnEnable", null);
+				if (!c.destroyed && runs(c)) wake(c);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObject.activeSelf) activate(child.gameObject);
@@ -192,23 +189,20 @@ namespace UnityEngine
 				if (child.gameObject.activeSelf) deactivate(child.gameObject);
 		}
 
-		// calls target's method of that name (any access level, base classes too); an IEnumerator result runs as a coroutine
-		internal static bool send(object target, string method, object[] args)
+		// calls target's method of that name (any access level, base classes too)
+		internal static void send(object target, string method, object[] args)
 		{
 			MethodInfo m = find(target.GetType(), method, args == null ? 0 : args.Length);
-			if (m == null) return false;
+			if (m == null) return;
 			object[] pass = m.GetParameters().Length == 0 ? null : args;
 			try
 			{
-				object result = m.Invoke(target, pass);
-				if (result is IEnumerator && target is MonoBehaviour)
-					((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
+				m.Invoke(target, pass);
 			}
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
 			}
-			return true;
 		}
 
 		static MethodInfo find(Type type, string name, int argc)

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -74,27 +72,25 @@ namespace UnityEngine
 		T[] collect<T>(Type type, bool children, bool includeInactive)
 		{
 			var list = new List<T>();
-			collect(type, children, includeInactive, list, true);
+			collect(type, children, includeInactive, list);
 			return list.ToArray();
 		}
-		void collect<T>(Type type, bool children, bool includeInactive, List<T> list, bool root)
+		void collect<T>(Type type, bool children, bool includeInactive, List<T> list)
 		{
 			if (children && !includeInactive && !activeInHierarchy) return;
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && c) list.Add((T)(object)c);
 			if (!children) return;
 			foreach (Transform child in tr.children.ToArray())
-				child.gameObject.collect(type, true, includeInactive, list, false);
+				child.gameObject.collect(type, true, includeInactive, list);
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		// calls the method of that name on every component that has one (the engine's render messages)
+		internal void sendToAll(string methodName)
 		{
-			bool got = false;
 			foreach (Component c in components.ToArray())
 				if (!(c is Transform))
-					got |= EngineHost.send(c, methodName, value == null ? null : new[] { value });
-			if (!got && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+					EngineHost.send(c, methodName, null);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

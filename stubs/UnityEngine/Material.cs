@@ -1,6 +1,4 @@
 // Stand-in for the engine (UnityEngine): Material (texture, colour and render queue are kept, the shader is not), Shader and MaterialPropertyBlock (its values are dropped); nothing is shaded.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Material : Object
@@ -30,14 +28,7 @@ namespace UnityEngine
 
 	public sealed class Shader : Object
 	{
-		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-
-		public static Shader Find(string name)
-		{
-			Shader s;
-			if (!found.TryGetValue(name, out s)) found[name] = s = new Shader { name = name };
-			return s;
-		}
+		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public sealed class MaterialPropertyBlock

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+		public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 	}
 
 	public struct RaycastHit

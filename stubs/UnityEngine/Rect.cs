@@ -10,12 +10,12 @@ namespace UnityEngine
 		public float y { get { return my; } set { my = value; } }
 		public float width { get { return mw; } set { mw = value; } }
 		public float height { get { return mh; } set { mh = value; } }
-		public float xMin { get { return mx; } set { float r = xMax; mx = value; mw = r - mx; } }
-		public float yMin { get { return my; } set { float t = yMax; my = value; mh = t - my; } }
-		public float xMax { get { return mx + mw; } set { mw = value - mx; } }
+		public float xMin { get { return mx; } }
+		public float yMin { get { return my; } }
+		public float xMax { get { return mx + mw; } }
 		public float yMax { get { return my + mh; } set { mh = value - my; } }
-		public Vector2 center { get { return new Vector2(mx + mw / 2f, my + mh / 2f); } set { mx = value.x - mw / 2f; my = value.y - mh / 2f; } }
-		public Vector2 size { get { return new Vector2(mw, mh); } set { mw = value.x; mh = value.y; } }
+		public Vector2 center { get { return new Vector2(mx + mw / 2f, my + mh / 2f); } }
+		public Vector2 size { get { return new Vector2(mw, mh); } }
 		public Vector2 position { get { return new Vector2(mx, my); } set { mx = value.x; my = value.y; } }
 		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 		public static bool operator ==(Rect a, Rect b) { return a.mx == b.mx && a.my == b.my && a.mw == b.mw && a.mh == b.mh; }
@@ -30,7 +30,7 @@ namespace UnityEngine
 		Vector3 o, d;
 		public Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
 		public Vector3 origin { get { return o; } set { o = value; } }
-		public Vector3 direction { get { return d; } set { d = value.normalized; } }
+		public Vector3 direction { get { return d; } }
 		public override string ToString() { return string.Format("Origin: {0}, Dir: {1}", o, d); }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 		[SerializeField] bool m_Own;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		internal override bool isEnabled { get { return m_Enabled; } }
 		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
 		public Material sharedMaterial
@@ -35,13 +34,8 @@ namespace UnityEngine
 				}
 				return (Material[])m_Materials.Clone();
 			}
-			set { m_Materials = (Material[])value.Clone(); m_Own = true; }
 		}
-		public Material material
-		{
-			get { Material[] m = materials; return m.Length > 0 ? m[0] : null; }
-			set { sharedMaterial = value; }
-		}
+		public Material material { get { Material[] m = materials; return m.Length > 0 ? m[0] : null; } }
 	}
 
 	public class MeshRenderer : Renderer { }

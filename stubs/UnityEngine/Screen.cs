@@ -18,7 +18,6 @@ namespace UnityEngine
 				string[] p = s.ToLowerInvariant().Split('x');
 				w = int.Parse(p[0]); h = int.Parse(p[1]);
 			}
-			autorotateToLandscapeLeft = autorotateToLandscapeRight = true;
 		}
 
 		public static int width { get { if (w == 0) reset(); return w; } }

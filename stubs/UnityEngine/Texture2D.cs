@@ -25,7 +25,7 @@ namespace UnityEngine
 		{
 			return new Color(q(c.r), q(c.g), q(c.b), hasAlpha ? q(c.a) : 1f);
 		}
-		static float q(float v) { return (float)System.Math.Round(Mathf.Clamp01(v) * 255f) / 255f; }
+		static float q(float v) { return b(v) / 255f; }
 
 		// Reads from RenderTexture.active, or from the screen when none is active.
 		public void ReadPixels(Rect source, int destX, int destY)
@@ -98,6 +98,6 @@ namespace UnityEngine
 				return ms.ToArray();
 			}
 		}
-		static byte b(float v) { return (byte)System.Math.Round(Mathf.Clamp01(v) * 255f); }
+		internal static byte b(float v) { return (byte)System.Math.Round(Mathf.Clamp01(v) * 255f); }
 	}
 }

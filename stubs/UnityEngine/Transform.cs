@@ -25,7 +25,7 @@ namespace UnityEngine
 			get { return parentTr == null ? localRot : parentTr.rotation * localRot; }
 			set { localRot = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 lossyScale { get { return parentTr == null ? localScl : Vector3.Scale(parentTr.lossyScale, localScl); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -52,8 +52,9 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
 
-		public Transform parent { get { return parentTr; } set { SetParent(value, true); } }
-		public void SetParent(Transform p, bool worldPositionStays)
+		// a new parent keeps the world position, rotation and scale
+		public Transform parent { get { return parentTr; } set { setParent(value); } }
+		void setParent(Transform p)
 		{
 			if (p == parentTr) return;
 			Vector3 pos = position, scale = lossyScale;
@@ -62,29 +63,16 @@ namespace UnityEngine
 			if (parentTr != null) parentTr.children.Remove(this);
 			parentTr = p;
 			if (p != null) p.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				localScl = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			localScl = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
 			EngineHost.activeChanged(gameObject, was);
 		}
 		static float div(float a, float b) { return b == 0 ? 0 : a / b; }
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				t = t.children.Find(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
-		public Transform FindChild(string name) { return Find(name); }
+		public Transform FindChild(string name) { return children.Find(c => c.name == name); }
 	}
 }

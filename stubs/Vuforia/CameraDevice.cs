@@ -81,9 +81,8 @@ namespace Vuforia
 			var mode = new VideoModeData();
 			if (Started)
 			{
-				loadFrame();
-				mode.width = mFrame.width;
-				mode.height = mFrame.height;
+				mode.width = frame.width;
+				mode.height = frame.height;
 			}
 			return mode;
 		}
@@ -92,38 +91,39 @@ namespace Vuforia
 		{
 			if (!Started || !mFormats.Contains(format))
 				return null;
-			loadFrame();
-			return new Image(format, mFrame.pixels, mFrame.width, mFrame.height);
+			Texture2D f = frame;
+			return new Image(format, f.pixels, f.width, f.height);
 		}
-
-		internal int FrameWidth { get { loadFrame(); return mFrame.width; } }
-		internal int FrameHeight { get { loadFrame(); return mFrame.height; } }
 
 		internal void drawFrame(Texture target)
 		{
 			if (!Started)
 				return;
-			loadFrame();
-			target.blit(mFrame.pixels, mFrame.width, mFrame.height);
+			Texture2D f = frame;
+			target.blit(f.pixels, f.width, f.height);
 		}
 
 		// The frame is the image file the CAMERA_FRAME setting names, read again when the setting changes;
 		// without one the camera sees a blank 640x480 frame.
-		private void loadFrame()
+		internal Texture2D frame
 		{
-			string path = Environment.GetEnvironmentVariable("CAMERA_FRAME") ?? "";
-			if (mFrame != null && path == mFramePath)
-				return;
-			mFramePath = path;
-			if (path == "")
+			get
 			{
-				mFrame = new Texture2D(640, 480);
-				mFrame.fill(Color.black);
-			}
-			else
-			{
-				mFrame = new Texture2D(1, 1);
-				mFrame.LoadImage(File.ReadAllBytes(path));
+				string path = Environment.GetEnvironmentVariable("CAMERA_FRAME") ?? "";
+				if (mFrame != null && path == mFramePath)
+					return mFrame;
+				mFramePath = path;
+				if (path == "")
+				{
+					mFrame = new Texture2D(640, 480);
+					mFrame.fill(Color.black);
+				}
+				else
+				{
+					mFrame = new Texture2D(1, 1);
+					mFrame.LoadImage(File.ReadAllBytes(path));
+				}
+				return mFrame;
 			}
 		}
 	}
@@ -134,29 +134,30 @@ namespace Vuforia
 		public enum PIXEL_FORMAT { UNKNOWN_FORMAT, RGB565, RGB888, GRAYSCALE, RGBA8888 }
 
 		private readonly PIXEL_FORMAT mFormat;
+		private readonly int mBytesPerPixel;
 		private readonly byte[] mPixels;
 
 		internal Image(PIXEL_FORMAT format, Color[] frame, int width, int height)
 		{
 			mFormat = format;
-			Width = BufferWidth = width;
-			Height = BufferHeight = height;
-			int bytesPerPixel = format == PIXEL_FORMAT.RGB888 ? 3 : 1;
-			Stride = width * bytesPerPixel;
+			Width = width;
+			Height = height;
+			mBytesPerPixel = format == PIXEL_FORMAT.RGB888 ? 3 : 1;
+			Stride = width * mBytesPerPixel;
 			mPixels = new byte[Stride * height];
 			for (int i = 0; i < frame.Length; i++)
 			{
 				Color c = frame[i];
-				int o = i * bytesPerPixel;
+				int o = i * mBytesPerPixel;
 				switch (format)
 				{
 					case PIXEL_FORMAT.RGB888:
-						mPixels[o] = toByte(c.r);
-						mPixels[o + 1] = toByte(c.g);
-						mPixels[o + 2] = toByte(c.b);
+						mPixels[o] = Texture2D.b(c.r);
+						mPixels[o + 1] = Texture2D.b(c.g);
+						mPixels[o + 2] = Texture2D.b(c.b);
 						break;
 					default:
-						mPixels[o] = toByte(0.299f * c.r + 0.587f * c.g + 0.114f * c.b);
+						mPixels[o] = Texture2D.b(0.299f * c.r + 0.587f * c.g + 0.114f * c.b);
 						break;
 				}
 			}
@@ -164,17 +165,16 @@ namespace Vuforia
 
 		public int Width { get; private set; }
 		public int Height { get; private set; }
-		public int BufferWidth { get; private set; }
-		public int BufferHeight { get; private set; }
+		public int BufferWidth { get { return Width; } }
+		public int BufferHeight { get { return Height; } }
 		public int Stride { get; private set; }
 
 		public void CopyToTexture(Texture2D texture)
 		{
 			var colors = new Color[Width * Height];
-			int bytesPerPixel = Stride / Width;
 			for (int i = 0; i < colors.Length; i++)
 			{
-				int o = i * bytesPerPixel;
+				int o = i * mBytesPerPixel;
 				switch (mFormat)
 				{
 					case PIXEL_FORMAT.RGB888:
@@ -186,11 +186,6 @@ namespace Vuforia
 				}
 			}
 			texture.blit(colors, Width, Height);
-		}
-
-		private static byte toByte(float f)
-		{
-			return (byte)Mathf.Clamp(Mathf.RoundToInt(f * 255f), 0, 255);
 		}
 	}
 }

@@ -43,8 +43,8 @@ namespace Vuforia
 		public VideoTextureInfo GetVideoTextureInfo()
 		{
 			var info = new VideoTextureInfo();
-			info.textureSize.x = CameraDevice.Instance.FrameWidth;
-			info.textureSize.y = CameraDevice.Instance.FrameHeight;
+			info.textureSize.x = CameraDevice.Instance.frame.width;
+			info.textureSize.y = CameraDevice.Instance.frame.height;
 			return info;
 		}
 	}
