@@ -480,10 +480,10 @@ public class AGManager : MonoBehaviour, ITrackerEventHandler
         int oldMask = arCamera.cullingMask;
         var oldClearFlags = arCamera.clearFlags;
         arCamera.cullingMask = filterMask;
+        arCamera.clearFlags = CameraClearFlags.Depth;
         arCamera.targetTexture = rt;
 
-        // The camera's clear flags stay as they are while it renders into rt, so the frame drawn
-        // there is kept only if those flags do not clear it.
+        // Only depth is cleared while the camera renders into rt, so the frame drawn there is kept.
         arCamera.Render();
         RenderTexture.active = rt;
         var tex = new Texture2D(rt.width, rt.height, TextureFormat.RGB24, false);

@@ -120,7 +120,7 @@ public class ALRatingBar : ALLayout
     private void refreshRating ()
     {
         int i = 0;
-        for ( ; i < _rating; i ++ )
+        for ( ; i < _rating && i < _maxRating; i ++ )
         {
             sprites[i*2+1].enabled = true;
         }

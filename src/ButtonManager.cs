@@ -36,6 +36,9 @@ public class ButtonManager : MonoBehaviour {
                     case TouchPhase.Ended: 
                         handleRelease(touch.fingerId,screenPointToRay(touch.position),touch.position);
                         break;
+                    case TouchPhase.Canceled:
+                        handleRelease(touch.fingerId,screenPointToRay(touch.position),touch.position,true);
+                        break;
                     case TouchPhase.Moved:
                         handleMove(touch.fingerId,screenPointToRay(touch.position),touch.position);
                         break;
@@ -68,10 +71,9 @@ public class ButtonManager : MonoBehaviour {
     {
         var cam = Camera.main;
         var res = cam.ScreenPointToRay(pos);
-        // For perspective cameras the ray origin is reset to the cached camera transform. That
-        // transform is refreshed only when a level loads.
+        // For perspective cameras the ray origin is reset to the camera's own position.
         if(!cam.orthographic)
-            res.origin = camtr.position;
+            res.origin = cam.transform.position;
         return res;
     }
     bool tryGetRay(int id, out Ray ray)
@@ -120,12 +122,13 @@ public class ButtonManager : MonoBehaviour {
             }
         }
     }
-    void handleRelease(int id, Ray r, Vector2 screenPos)
+    void handleRelease(int id, Ray r, Vector2 screenPos, bool cancel = false)
     {
         ButtonGroup bg;
         if(pressedButtons.TryGetValue(id,out bg))
         {
             bg.args.screenPos = screenPos;
+            bg.args.touchCancel = cancel;
             // The group is removed before the cursorUp callbacks run, so handlers never see it as
             // still pressed.
             pressedButtons.Remove(id);

@@ -71,14 +71,14 @@ public class GradientGenerator {
             tris[j + 4] = k + 2;
             tris[j + 5] = k + 3;
         }
-        // Both branches allocate a new Mesh, so the mesh that was passed in is never reused.
+        // A mesh that was passed in is cleared and reused.
         if(mesh == null)
         {
             mesh = new Mesh();
         }
         else
         {
-            mesh = new Mesh();
+            mesh.Clear();
         }
         mesh.vertices = verts;
         mesh.triangles = tris;

@@ -92,6 +92,7 @@ public class ImageOptionsManager : BaseMenuManager {
 	{
 		float oldProg=0;
 		ActionEventAdapter ac=new ActionEventAdapter(0.6f,delegate(object s, float dt, float prog, object pocket) {
+			float rawProg=prog;
 			// Over 0.6 s: alpha falls 1 to 0 in the first half, then rises 0 to 1; the text
 			// changes once at the midpoint.
 			if(prog<0.5f)  // fade out
@@ -112,7 +113,7 @@ public class ImageOptionsManager : BaseMenuManager {
 				c.a=prog;
 				label.color=c;
 			}
-			oldProg=prog;
+			oldProg=rawProg;
 		});
 		ac.fire();
 	}

@@ -11,9 +11,8 @@ public class OrderTransparentTriangles : MonoBehaviour
 
 		public int CompareTo (triangle other)
 		{
-			// Never returns 0 and sorts farthest first, so distant triangles draw before near
-			// ones.
-			return distance<other.distance?1:-1;
+			// Sorts farthest first, so distant triangles draw before near ones.
+			return other.distance.CompareTo(distance);
 		}
 	}
 	public Transform tr;

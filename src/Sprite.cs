@@ -206,12 +206,13 @@ public class Sprite : FrameDisplayer,ISelectableSceneObject,IComparable<Sprite>
 		a.y*=b.y;
 	}
 	/// <summary>
-	/// Compares the quaternion's z component rather than an angle, so near-zero z rotation takes
-	/// the cheaper translate-and-scale path.
+	/// Compares the quaternion's x, y and z components rather than an angle, so near-zero rotation
+	/// takes the cheaper translate-and-scale path.
 	/// </summary>
 	bool insideRotLimit(){
         float rotLimit = .005f;
-		return this.thisTransform.rotation.z < rotLimit && this.thisTransform.rotation.z > -rotLimit;
+		var rot = this.thisTransform.rotation;
+		return Mathf.Abs(rot.x) < rotLimit && Mathf.Abs(rot.y) < rotLimit && Mathf.Abs(rot.z) < rotLimit;
 	}
 	protected void bltrg(Vector2 topLeft,Vector2 bottomRight, out Vector2 bl,out Vector2 trg)
 	{
@@ -361,7 +362,7 @@ public class Sprite : FrameDisplayer,ISelectableSceneObject,IComparable<Sprite>
     public int CompareTo (Sprite other)
     {
         // Throws if other is null.
-        return(other.z - z < 0 )? -1: 1;
+        return other.z.CompareTo(z);
     }
 
     #endregion

@@ -139,7 +139,7 @@ public class SpriteBomb : MonoBehaviour {
 				pa = new UnityEngine.Particle();
 				pa.energy = .5f;
 				pa.size = pieceSize;
-				var frameRect = new Rect(frameSpriteSize.x * (x+1), frameSpriteSize.y * y , frameSpriteSize.x, -frameSpriteSize.y);
+				var frameRect = new Rect(f.topLeft.x + frameSpriteSize.x * x, f.bottomRight.y + frameSpriteSize.y * (y+1), frameSpriteSize.x, -frameSpriteSize.y);
 				var newPos = startPos + new Vector2 (spriteSize.x * x  ,spriteSize.y * y);
 
 				pa.position = new Vector3(newPos.x, newPos.y, pos3.z);
@@ -196,9 +196,15 @@ public class SpriteBomb : MonoBehaviour {
 		for(int i = 0; i< particles.Count; i++)
 		{
 			UnityEngine.Particle p = particles[i];
-			// Energy rises over time rather than falling, so particles here are never expired by
-			// energy.
-			p.energy += Time.deltaTime;
+			// Energy is the life left; a spent particle is removed with its frame.
+			p.energy -= Time.deltaTime;
+			if(p.energy <= 0)
+			{
+				particles.RemoveAt(i);
+				frames.RemoveAt(i);
+				i--;
+				continue;
+			}
 			p.velocity += Physics.gravity*Time.deltaTime * gravityWeight;
 			p.position += p.velocity * Time.deltaTime;
 			p.rotation += p.angularVelocity * Time.deltaTime;

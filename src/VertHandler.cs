@@ -18,27 +18,28 @@ public class VertHandler:MonoBehaviour
 
 		// Handles are created in vertex order, and Update relies on that order to map handle i to
 		// vertex i.
+		handles = new GameObject[verts.Length];
+		int i = 0;
 		foreach (Vector3 vert in verts) {
 			vertPos = transform.TransformPoint (vert);
 			GameObject handle = new GameObject ("handle");
 			handle.transform.position = vertPos;
 			handle.transform.parent = transform;
 			handle.tag = "handle";	
+			handles [i++] = handle;
 			print (vertPos);
 		}
 	}
 
 	void OnDisable ()
 	{
-		// Destroys every object tagged handle in the scene, not only this object's children.
-		GameObject[] handles = GameObject.FindGameObjectsWithTag ("handle");
+		// Destroys only the handles this component created.
 		foreach (GameObject handle in handles)
 			DestroyImmediate (handle);
 	}
 
 	void Update ()
 	{
-		handles = GameObject.FindGameObjectsWithTag ("handle");
 		for (int i=0; i<verts.Length; i++)
 			verts [i] = handles [i].transform.localPosition;
 

@@ -61,6 +61,14 @@ public class ArTests : IDisposable
 		Assert.True(ag.takeShot1());
 		Assert.Equal(64, ag.LastPhoto.width);
 		Assert.Equal(36, ag.LastPhoto.height);
+
+		// With the video background off, the frame drawn for the shot survives the AR camera's render
+		// whatever its clear flags, which come back as they were.
+		ag.arCamera.GetComponent<VideoBackgroundBehaviour>().enabled = false;
+		Assert.True(ag.takeShot1());
+		c = ag.LastPhoto.GetPixel(32, 18);
+		Assert.True(c.r > 0.9f && c.g < 0.1f, c.ToString());
+		Assert.Equal(CameraClearFlags.Skybox, ag.arCamera.clearFlags);
 	}
 
 	[Fact]

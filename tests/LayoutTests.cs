@@ -150,8 +150,9 @@ public class LayoutTests
 		{
 			bar = r.generateChild<ALRatingBar>("bar");
 			bar.setImages(sheet.Index, star, star);
-			bar.MaxRating = 4;
+			// a rating set before any star exists
 			bar.Rating = 2;
+			bar.MaxRating = 4;
 		});
 		var stars = bar.GetComponentsInChildren<ALSprite>();
 		Assert.Equal(8, stars.Length);
@@ -164,5 +165,9 @@ public class LayoutTests
 		EngineHost.Step();
 		Assert.Equal(4, bar.GetComponentsInChildren<ALSprite>().Length);
 		Assert.Equal(.75f * w, stars[2].transform.localPosition.x, 4);
+
+		// a rating above the maximum fills every star
+		bar.Rating = 3;
+		Assert.True(stars[1].enabled && stars[3].enabled);
 	}
 }

@@ -128,7 +128,7 @@ public class LibraryTests
 		MainCamera();
 		var log = new List<string>();
 		var c = Button("c", 3, true, log);
-		Button("b", 2, true, log);
+		var b = Button("b", 2, true, log);
 		Button("a", 1, false, log);
 		EngineHost.Step();
 		var centre = new Vector3(540, 960, 0);
@@ -149,6 +149,18 @@ public class LibraryTests
 		EngineHost.Step();
 		EngineHost.SetTouches();
 		Assert.Equal(new[] { "press a", "press b", "click a", "click b" }, log);
+
+		// a touch the system cancels releases its buttons without a click
+		log.Clear();
+		t.phase = TouchPhase.Began;
+		EngineHost.SetTouches(t);
+		EngineHost.Step();
+		t.phase = TouchPhase.Canceled;
+		EngineHost.SetTouches(t);
+		EngineHost.Step();
+		EngineHost.SetTouches();
+		Assert.Equal(new[] { "press a", "press b" }, log);
+		Assert.False(b.Pressed);
 	}
 
 	[Fact] // job 20
@@ -302,6 +314,19 @@ public class LibraryTests
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, mf.mesh.triangles);
 		EngineHost.Step();
 		Assert.Equal(new[] { 3, 4, 5, 0, 1, 2 }, mf.mesh.triangles);
+
+		// triangles at one distance keep one order from sort to sort
+		var h = Go("level");
+		var hf = h.AddComponent<MeshFilter>();
+		var same = new Vector3[12];
+		for (int i = 0; i < same.Length; i++) same[i] = new Vector3(i % 3, 1, 1);
+		hf.mesh = Quads(same);
+		h.AddComponent<MeshRenderer>();
+		h.AddComponent<OrderTransparentTriangles>().cam = h.transform;
+		EngineHost.Step(80);
+		var sorted = hf.mesh.triangles;
+		EngineHost.Step(80);
+		Assert.Equal(sorted, hf.mesh.triangles);
 	}
 
 	[Fact] // job 26
@@ -323,6 +348,17 @@ public class LibraryTests
 		Assert.Equal(new Vector3(2, 2, 3), v.transform.GetChild(1).position);
 		v.transform.GetChild(1).localPosition = new Vector3(4, 0, 0);
 		EngineHost.Step();
+		Assert.Equal(new Vector3(4, 0, 0), mf.mesh.vertices[1]);
+
+		// a second handler moves only its own mesh, and disabling it leaves the first one's handles
+		var w = Go("other verts");
+		w.AddComponent<MeshFilter>().mesh = Quads(Vector3.zero, Vector3.up, Vector3.one);
+		var other = w.AddComponent<VertHandler>();
+		EngineHost.Step();
+		Assert.Equal(Vector3.up, w.GetComponent<MeshFilter>().mesh.vertices[1]);
+		other.enabled = false;
+		EngineHost.Step();
+		Assert.Equal(3, v.transform.childCount);
 		Assert.Equal(new Vector3(4, 0, 0), mf.mesh.vertices[1]);
 	}
 

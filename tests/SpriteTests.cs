@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -150,21 +151,34 @@ public class SpriteTests
 		Assert.Equal(new[] { 0, 1, 3, 4, 4, 2, 1, 0, 0 }, play(SpriteAnimation.PlayMode.OneShot, 9, SpriteAnimation.PlayMode.Backward));
 	}
 
+	class Pieces : SpriteBomb
+	{
+		public List<Rect> Frames { get { return frames; } }
+	}
+
 	[Fact]
 	public void BombBreaksFrameIntoOneParticlePerCellThatFall()
 	{
-		var bomb = new GameObject("bomb").AddComponent<SpriteBomb>();
+		var bomb = new GameObject("bomb").AddComponent<Pieces>();
 		bomb.reset();
-		var frame = new Frame { topLeft = new Vector2(0, 0), bottomRight = new Vector2(100, 50) };
+		var frame = new Frame { topLeft = new Vector2(20, 10), bottomRight = new Vector2(120, 60) };
 
 		bomb.destroyg(Vector3.zero, 0, frame, Vector2.zero, Vector3.one, .3f);
 
 		// 1 x 0.5 units in pieces of 0.3: 4 columns, 2 rows.
 		Assert.Equal(8, bomb.Particles.Count);
+		// each piece shows its own cell of the frame: the first the bottom left, the last the top right
+		Assert.Equal(new Rect(20, 35, 25, 25), bomb.Frames[0]);
+		Assert.Equal(new Rect(95, 10, 25, 25), bomb.Frames[7]);
 		var before = bomb.Particles[0];
 		EngineHost.Step();
 		var after = bomb.Particles[0];
 		Assert.Equal(before.velocity.y + Physics.gravity.y / 60f, after.velocity.y, 3);
 		Assert.Equal(before.position.x + after.velocity.x / 60f, after.position.x, 3);
+
+		// pieces are gone once their half second of life is spent
+		EngineHost.Step(30);
+		Assert.Empty(bomb.Particles);
+		Assert.Empty(bomb.Frames);
 	}
 }

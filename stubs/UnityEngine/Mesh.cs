@@ -21,6 +21,12 @@ namespace UnityEngine
 
 		public void RecalculateBounds() { }
 
+		public void Clear()
+		{
+			m_Vertices = new Vector3[0]; m_Normals = new Vector3[0]; m_Uv = new Vector2[0];
+			m_Colors = new Color[0]; m_Tangents = new Vector4[0]; m_Triangles = new int[0];
+		}
+
 		// Each vertex gets the normalized sum of the normals of the triangles it belongs to.
 		public void RecalculateNormals()
 		{
