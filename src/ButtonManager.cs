@@ -71,9 +71,10 @@ public class ButtonManager : MonoBehaviour {
     {
         var cam = Camera.main;
         var res = cam.ScreenPointToRay(pos);
-        // For perspective cameras the ray origin is reset to the camera's own position.
+        // For perspective cameras the ray origin is reset to the cached camera transform. That
+        // transform is refreshed only when a level loads.
         if(!cam.orthographic)
-            res.origin = cam.transform.position;
+            res.origin = camtr.position;
         return res;
     }
     bool tryGetRay(int id, out Ray ray)

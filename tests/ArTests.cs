@@ -86,26 +86,26 @@ public class ArTests : IDisposable
 		hidden.transform.parent = content.transform;
 		hidden.SetActive(false);
 		var hiddenRenderer = hidden.AddComponent<MeshRenderer>();
+		System.Action<bool> shown = on =>
+		{
+			Assert.Equal(on, renderer.enabled);
+			Assert.Equal(on, collider.enabled);
+			Assert.Equal(on, wireframe.enabled);
+		};
 
 		// Registering tells the handler the current (unknown) status, which hides the content.
 		EngineHost.Step();
-		Assert.False(renderer.enabled);
-		Assert.False(collider.enabled);
-		Assert.False(wireframe.enabled);
+		shown(false);
 
 		trackable.OnTrackerUpdate(TrackableBehaviour.Status.DETECTED);
-		Assert.True(renderer.enabled);
-		Assert.True(collider.enabled);
-		Assert.True(wireframe.enabled);
+		shown(true);
 		Assert.True(hiddenRenderer.enabled);
 
 		trackable.OnTrackerUpdate(TrackableBehaviour.Status.TRACKED);
 		Assert.True(renderer.enabled);
 
 		trackable.OnTrackerUpdate(TrackableBehaviour.Status.NOT_FOUND);
-		Assert.False(renderer.enabled);
-		Assert.False(collider.enabled);
-		Assert.False(wireframe.enabled);
+		shown(false);
 		Assert.False(hiddenRenderer.enabled);
 	}
 

@@ -271,12 +271,12 @@ public class LibraryTests
 	[Fact] // job 25
 	public void GradientMeshHasTwoVerticesPerStopAndSixIndicesPerBand()
 	{
-		var cols = new[] { Color.red, Color.green, Color.blue };
+		var cols = new[] { new Color(1, 0, 0, 1), new Color(0, 1, 0, 1), new Color(0, 0, 1, 1) };
 		var mesh = GradientGenerator.generateMesh(cols, new[] { 0f, 0.5f, 1f }, new Vector2(2, 10));
 		Assert.Equal(new[] { Vector3.zero, new Vector3(2, 0, 0), new Vector3(0, 5, 0), new Vector3(2, 5, 0), new Vector3(0, 10, 0), new Vector3(2, 10, 0) }, mesh.vertices);
-		Assert.Equal(new[] { Color.red, Color.red, Color.green, Color.green, Color.blue, Color.blue }, mesh.colors);
+		Assert.Equal(new[] { cols[0], cols[0], cols[1], cols[1], cols[2], cols[2] }, mesh.colors);
 		Assert.Equal(new[] { 0, 1, 2, 1, 2, 3, 2, 3, 4, 3, 4, 5 }, mesh.triangles);
-		Assert.Empty(GradientGenerator.generateMesh(new[] { Color.red }, new[] { 0f }, Vector2.one).triangles);
+		Assert.Empty(GradientGenerator.generateMesh(new[] { cols[0] }, new[] { 0f }, Vector2.one).triangles);
 
 		Vector2 size;
 		var tr = GradientGenerator.contruct(cols, new[] { 0f, 0.5f, 1f }, new Vector2(2, 10)).generateObject(out size);

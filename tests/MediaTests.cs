@@ -31,7 +31,7 @@ public class MediaTests : IDisposable
 	string Picture()
 	{
 		var t = new Texture2D(4, 2);
-		Color[] row = { Color.red, Color.green, Color.blue, Color.white };
+		Color[] row = { new Color(1, 0, 0, 1), new Color(0, 1, 0, 1), new Color(0, 0, 1, 1), Color.white };
 		for (int x = 0; x < 4; x++) { t.SetPixel(x, 0, row[x]); t.SetPixel(x, 1, Color.black); }
 		string file = Path.Combine(dir, "picture.png");
 		File.WriteAllBytes(file, t.EncodeToPNG());
@@ -57,7 +57,7 @@ public class MediaTests : IDisposable
 		Assert.Equal("hello", gotText);
 		Assert.Equal(4, gotImage.width);
 		Assert.Equal(2, gotImage.height);
-		Assert.Equal(Color.blue, gotImage.GetPixel(2, 0));
+		Assert.Equal(new Color(0, 0, 1, 1), gotImage.GetPixel(2, 0));
 		Assert.Null(missingImage);
 	}
 
@@ -136,7 +136,7 @@ public class MediaTests : IDisposable
 		EngineHost.SetScreen(30, 20);
 		var cam = MainCamera(new GameObject("camera"));
 		cam.clearFlags = CameraClearFlags.SolidColor;
-		cam.backgroundColor = Color.green;
+		cam.backgroundColor = new Color(0, 1, 0, 1);
 		cam.gameObject.AddComponent<ScreenShotManager>();
 		// it removes itself in play mode before it draws
 		new GameObject("rect").AddComponent<EditorRectDrawer>();
@@ -150,6 +150,6 @@ public class MediaTests : IDisposable
 		Assert.True(png.LoadImage(File.ReadAllBytes(Path.Combine(dir, "screen shot.png"))));
 		Assert.Equal(90, png.width);
 		Assert.Equal(60, png.height);
-		Assert.Equal(Color.green, png.GetPixel(45, 30));
+		Assert.Equal(new Color(0, 1, 0, 1), png.GetPixel(45, 30));
 	}
 }

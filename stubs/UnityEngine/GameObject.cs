@@ -93,11 +93,6 @@ namespace UnityEngine
 					EngineHost.send(c, methodName, null);
 		}
 
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return EngineHost.objects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
-		}
-
 		internal override bool isFindable() { return activeInHierarchy; }
 
 		internal override void destroyNow()
