@@ -4,7 +4,7 @@ using UnityEngine;
 using Vuforia;
 using Xunit;
 
-// The AR side (JOBS.md 5's takeShot1 and 28) on the AR SDK stand-in and its camera device.
+// The AR side (takeShot1 and the AR behaviours) on the AR SDK stand-in and its camera device.
 public class ArTests : IDisposable
 {
 	readonly string frame = Path.Combine(Path.GetTempPath(), "ar-tests-" + Guid.NewGuid().ToString("N") + ".png");

@@ -5,7 +5,7 @@ public class EngineTests
 {
 	public EngineTests() { EngineHost.Reset(); }
 
-	// job 13: ActionManager steps MoveTo on the fixed 0.02 s step, whatever the frame length
+	// ActionManager steps MoveTo on the fixed 0.02 s step, whatever the frame length
 	[Fact]
 	public void MoveToRunsOnTheFixedStep()
 	{
@@ -24,7 +24,7 @@ public class EngineTests
 		Assert.Equal(1, finished);
 	}
 
-	// job 13: the four easings shape the progress; firing a running action again restarts it from where it is
+	// The four easings shape the progress; firing a running action again restarts it from where it is
 	[Fact]
 	public void EasingsShapeTheProgressAndFireAgainRestarts()
 	{
@@ -49,7 +49,7 @@ public class EngineTests
 		Assert.Equal(.25f + .75f * .25f, movers[0].localPosition.x, 3);
 	}
 
-	// job 13: MoveTo stops once its target is destroyed
+	// MoveTo stops once its target is destroyed
 	[Fact]
 	public void MoveToStopsWhenItsTargetIsDestroyed()
 	{

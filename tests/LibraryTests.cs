@@ -38,10 +38,10 @@ public class LibraryTests
 
 	static Material Mat() { return new Material(Shader.Find("Unlit/Texture")); }
 
-	[Fact] // job 11
+	[Fact]
 	public void MainMenuStartSavesDownloadedLocationsWithoutFirstCharacter()
 	{
-		var file = Path.Combine(Path.GetTempPath(), "tests15-locations.txt");
+		var file = Path.Combine(Path.GetTempPath(), "library-tests-locations.txt");
 		var json = "{\"locations\":[{\"name\":\"Harbour\",\"subName\":\"pier\",\"latitude\":1.5,\"longitude\":2}]}";
 		File.WriteAllText(file, "#" + json);
 		var data = MapLocationData.Shared;
@@ -62,7 +62,7 @@ public class LibraryTests
 		finally { data.ServerAdres = old; }
 	}
 
-	[Fact] // job 14
+	[Fact]
 	public void ActionSequenceRunsInOrderFinishesOnceStopsAndResets()
 	{
 		var tr = Go().transform;
@@ -122,7 +122,7 @@ public class LibraryTests
 		return b;
 	}
 
-	[Fact] // job 20
+	[Fact]
 	public void ButtonManagerOffersPressByPriorityUntilHoldInput()
 	{
 		MainCamera();
@@ -163,7 +163,7 @@ public class LibraryTests
 		Assert.False(b.Pressed);
 	}
 
-	[Fact] // job 20
+	[Fact]
 	public void DragPastLooseFocusDistanceCancelsWithoutClick()
 	{
 		MainCamera();
@@ -185,7 +185,7 @@ public class LibraryTests
 		Assert.Equal(1, released);
 	}
 
-	[Fact] // job 20
+	[Fact]
 	public void Button2DClicksWhenPressStartsOnItsScreenRect()
 	{
 		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
@@ -207,7 +207,7 @@ public class LibraryTests
 		Assert.Equal(1, clicks);
 	}
 
-	[Fact] // job 21: the pool skips a hole in the list
+	[Fact] // the pool skips a hole in the list
 	public void PooledEffectPlaysStopsAndReturnsToPoolForReuse()
 	{
 		var prefab = Go("fx", false);
@@ -248,7 +248,7 @@ public class LibraryTests
 		Assert.True(ps.isPlaying);
 	}
 
-	[Fact] // job 24
+	[Fact]
 	public void RopesInOneFrameUseTwoMeshesReachingTheirLength()
 	{
 		EngineHost.Step();
@@ -268,7 +268,7 @@ public class LibraryTests
 		Assert.Equal(new Vector2(2.5f, 0), meshes[1].uv[3]);
 	}
 
-	[Fact] // job 25
+	[Fact]
 	public void GradientMeshHasTwoVerticesPerStopAndSixIndicesPerBand()
 	{
 		var cols = new[] { new Color(1, 0, 0, 1), new Color(0, 1, 0, 1), new Color(0, 0, 1, 1) };
@@ -285,7 +285,7 @@ public class LibraryTests
 		Assert.Equal(2890, tr.GetComponent<MeshRenderer>().sharedMaterial.renderQueue);
 	}
 
-	[Fact] // job 26
+	[Fact]
 	public void EyeLooksAtTargetWithinItsLimits()
 	{
 		var eye = Go("eye").AddComponent<EyeLookAtTarget>();
@@ -302,7 +302,7 @@ public class LibraryTests
 		Assert.Equal(5.71f, signedAngle(eye.transform.localEulerAngles.x), 2);
 	}
 
-	[Fact] // job 26
+	[Fact]
 	public void OrderTransparentTrianglesSortsFarFirstOnEightiethFrame()
 	{
 		var g = Go("mesh");
@@ -329,7 +329,7 @@ public class LibraryTests
 		Assert.Equal(sorted, hf.mesh.triangles);
 	}
 
-	[Fact] // job 26
+	[Fact]
 	public void RenderQueueSetterAndVertHandler()
 	{
 		var g = Go("queue", false);
@@ -373,7 +373,7 @@ public class LibraryTests
 		public override void handleInput(int slot, object data) { got.Add(slot + ":" + data); }
 	}
 
-	[Fact] // job 26
+	[Fact]
 	public void LoadingWidgetGuiOffsetAndTriggerHandler()
 	{
 		var lw = Go("loading").AddComponent<LoadingWidget>();
@@ -406,7 +406,7 @@ public class LibraryTests
 		Assert.Equal(new[] { "2:hello" }, rec.got);
 	}
 
-	[Fact] // job 27
+	[Fact]
 	public void EditorRectDrawerRemovesItselfOnlyWhenPlaying()
 	{
 		var g = Go("rect");
@@ -419,7 +419,7 @@ public class LibraryTests
 		Assert.True(g.GetComponent<EditorRectDrawer>() != null);
 	}
 
-	[Fact] // job 28
+	[Fact]
 	public void QcarBehaviourPicksAndroidPlayerAndSetsFactory()
 	{
 		BehaviourComponentFactory.Instance = null;
@@ -429,7 +429,7 @@ public class LibraryTests
 		Assert.IsType<VuforiaBehaviourComponentFactory>(BehaviourComponentFactory.Instance);
 	}
 
-	[Fact] // job 28
+	[Fact]
 	public void MaskOutCoversEverySlotAndTurnOffWordDropsText()
 	{
 		var mask = Mat();
@@ -451,7 +451,7 @@ public class LibraryTests
 		Assert.NotNull(w.transform.FindChild("Other"));
 	}
 
-	[Fact] // job 30
+	[Fact]
 	public void ConstructMakesEmptyResourceAssets()
 	{
 		Assert.Empty(MGGeneratedResourceController.construct().generators);

@@ -38,7 +38,7 @@ public class MediaTests : IDisposable
 		return file;
 	}
 
-	[Fact] // job 12
+	[Fact]
 	public void ResourceCacheReadsTextAndImageFromFileLinks()
 	{
 		string text = Path.Combine(dir, "about.txt");
@@ -61,7 +61,7 @@ public class MediaTests : IDisposable
 		Assert.Null(missingImage);
 	}
 
-	[Fact] // job 12: a failure is not kept; 15 links at most, the oldest dropped first
+	[Fact] // a failure is not kept; 15 links at most, the oldest dropped first
 	public void ResourceCacheKeepsFifteenLinksAndNoFailures()
 	{
 		Func<int, string> file = i => Path.Combine(dir, i + ".txt");
@@ -97,7 +97,7 @@ public class MediaTests : IDisposable
 		void OnLevelWasLoaded(int level) { loads++; }
 	}
 
-	[Fact] // job 23: the loaded clip wins over the set one; the level loads once every sound is read
+	[Fact] // the loaded clip wins over the set one; the level loads once every sound is read
 	public void SoundLoaderSetsClipFromWavFileThenLoadsTheLevel()
 	{
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(dir, "Data"));
@@ -129,7 +129,7 @@ public class MediaTests : IDisposable
 		Assert.Equal(.5f, source.volume);
 	}
 
-	[Fact] // job 27: with an EditorRectDrawer in the scene
+	[Fact] // with an EditorRectDrawer in the scene
 	public void ScreenShotManagerWritesPngAtChosenSize()
 	{
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", Path.Combine(dir, "Data"));

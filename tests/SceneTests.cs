@@ -10,7 +10,7 @@ using UnityEngine;
 using Vuforia;
 using Xunit;
 
-// The app's jobs (JOBS.md 1-7, 9, 10), run through the scene the example builds and the stand-in web server.
+// The app's screens, run through the scene the example builds and the stand-in web server.
 public class SceneTests : IDisposable
 {
 	static readonly WebServer server = startServer();

@@ -38,7 +38,7 @@ public class UiTests
 		return bar;
 	}
 
-	[Fact] // job 26
+	[Fact]
 	public void MenuBarSlidesItsAnchorsClosedAndBack()
 	{
 		var bar = Bar(Panel().transform);
@@ -55,7 +55,7 @@ public class UiTests
 		Assert.Equal(100, bar.widget.height);
 	}
 
-	[Fact] // job 26
+	[Fact]
 	public void PageIndexListBuildsDotsInItsGridAndLightsTheOpenedPage()
 	{
 		var grid = Add<UIGrid>("grid");
@@ -82,7 +82,7 @@ public class UiTests
 		Assert.False(item.gameObject.activeSelf);
 	}
 
-	[Fact] // jobs 10, 11
+	[Fact]
 	public void LocationsAreTheShippedDefaultsUntilAListIsSaved()
 	{
 		var defaults = MapLocationData.locations;
@@ -95,7 +95,7 @@ public class UiTests
 		Assert.Equal(("Pier", "harbour", 1.5f, -2.25f), (read[0].name, read[0].subName, read[0].latitude, read[0].longitude));
 	}
 
-	[Fact] // job 30
+	[Fact]
 	public void EachSharedPropertyLoadsItsAsset()
 	{
 		Assert.Equal("", MapLocationData.Shared.ServerAdres);
