@@ -23,9 +23,9 @@ namespace UnityEngine
 		// Kept as 8 bits a channel; formats without alpha read back opaque.
 		internal override Color store(Color c)
 		{
-			return new Color(q(c.r), q(c.g), q(c.b), hasAlpha ? q(c.a) : 1f);
+			return new Color(quantize(c.r), quantize(c.g), quantize(c.b), hasAlpha ? quantize(c.a) : 1f);
 		}
-		static float q(float v) { return b(v) / 255f; }
+		static float quantize(float v) { return toByte(v) / 255f; }
 
 		// Reads from RenderTexture.active, or from the screen when none is active.
 		public void ReadPixels(Rect source, int destX, int destY)
@@ -89,8 +89,8 @@ namespace UnityEngine
 				{
 					Color c = pixels[y * width + x];
 					int i = ((height - 1 - y) * width + x) * comps;
-					data[i] = b(c.r); data[i + 1] = b(c.g); data[i + 2] = b(c.b);
-					if (hasAlpha) data[i + 3] = b(c.a);
+					data[i] = toByte(c.r); data[i + 1] = toByte(c.g); data[i + 2] = toByte(c.b);
+					if (hasAlpha) data[i + 3] = toByte(c.a);
 				}
 			using (var ms = new MemoryStream())
 			{
@@ -98,6 +98,6 @@ namespace UnityEngine
 				return ms.ToArray();
 			}
 		}
-		internal static byte b(float v) { return (byte)System.Math.Round(Mathf.Clamp01(v) * 255f); }
+		internal static byte toByte(float v) { return (byte)System.Math.Round(Mathf.Clamp01(v) * 255f); }
 	}
 }

@@ -152,12 +152,12 @@ namespace Vuforia
 				switch (format)
 				{
 					case PIXEL_FORMAT.RGB888:
-						mPixels[o] = Texture2D.b(c.r);
-						mPixels[o + 1] = Texture2D.b(c.g);
-						mPixels[o + 2] = Texture2D.b(c.b);
+						mPixels[o] = Texture2D.toByte(c.r);
+						mPixels[o + 1] = Texture2D.toByte(c.g);
+						mPixels[o + 2] = Texture2D.toByte(c.b);
 						break;
 					default:
-						mPixels[o] = Texture2D.b(0.299f * c.r + 0.587f * c.g + 0.114f * c.b);
+						mPixels[o] = Texture2D.toByte(0.299f * c.r + 0.587f * c.g + 0.114f * c.b);
 						break;
 				}
 			}
