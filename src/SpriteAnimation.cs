@@ -42,10 +42,7 @@ public class SpriteAnimation : MonoBehaviour {
     struct PlayProps
     {
         public Animation anim;
-        /// <summary>
-        /// Despite the name, this is the frame count, not a duration.
-        /// </summary>
-        public int period{get{return anim.count;}}
+        public int frameCount{get{return anim.count;}}
         public PlayMode mode;
         public float speed;
 
@@ -170,12 +167,12 @@ public class SpriteAnimation : MonoBehaviour {
                     }
                     else
                     {
-                        lastFrameIndex = getIndex(props,props.period-1-time);
+                        lastFrameIndex = getIndex(props,props.frameCount-1-time);
                     }
                 break;
                 case PlayMode.Loop:
                     {
-                        float mod = time % props.period;
+                        float mod = time % props.frameCount;
                         lastFrameIndex = getIndex(props,mod);
                     }
                 break;
@@ -183,7 +180,7 @@ public class SpriteAnimation : MonoBehaviour {
                     {
                         // PingPong runs forward then back once: with 5 frames, lastC is 4 and it
                         // ends when time reaches 8.
-                        float lastC =  props.period - 1;
+                        float lastC =  props.frameCount - 1;
                         float ftime = time;
                         if (time >= lastC * 2)
                         {
@@ -203,7 +200,7 @@ public class SpriteAnimation : MonoBehaviour {
                 break;
                 case PlayMode.PingPongLoop:
                     {
-                        int lastC = props.period - 1;
+                        int lastC = props.frameCount - 1;
                         // Requires at least two frames, since one frame makes lastC zero and the
                         // modulo divides by zero.
                         int itime = ((int)time) % (lastC * 2);
