@@ -357,7 +357,7 @@ public class Sprite : FrameDisplayer,ISelectableSceneObject,IComparable<Sprite>
     #region IComparable implementation
 
     /// <summary>
-    /// Never returns 0, so equal z values still get an order; a higher z sorts first.
+    /// A higher z sorts first.
     /// </summary>
     public int CompareTo (Sprite other)
     {
