@@ -33,7 +33,7 @@ public class FrameNameHolder : MonoBehaviour {
 
 	void Start () {
 		if(Application.isPlaying){
-			this.DestroyObj((Object)this);
+			this.DestroyObj(this);
 		}
 
 	}

@@ -228,7 +228,7 @@ public class GUIManager : MonoBehaviour
 			// at 60 fps), or after 0.5 s anyway.
 			if(waiting.requestTime+0.015f<Time.time)
 			{
-				bool sufficientDelta=Time.deltaTime<(1.5f)*(1f/(float)Application.targetFrameRate);
+				bool sufficientDelta=Time.deltaTime<(1.5f)*(1f/Application.targetFrameRate);
 				//slideAnimation runs for x seconds do not critical delayed operation, 
 				if(sufficientDelta||(waiting.requestTime+0.5f<Time.time))
 				{

@@ -457,7 +457,7 @@ public class Sprite : FrameDisplayer,ISelectableSceneObject,IComparable<Sprite>
     public SpriteRenderer generateUnitySprite()
     {
         var sds = Sheet;
-        if ((bool)sds && frame != null)
+        if (sds && frame != null)
         {
 
             GameObject go = new GameObject("sprite renderer");

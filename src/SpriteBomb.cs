@@ -147,7 +147,7 @@ public class SpriteBomb : MonoBehaviour {
 				pa.rotation = rot;
 
 				pa.angularVelocity = raspeed();
-				pa.velocity = (Vector3)rspeed();
+				pa.velocity = rspeed();
 				
 				
 				particles.Add(pa);
